@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.UI;
 using System.Security;
 using System;
 public partial class Manager : MonoBehaviour

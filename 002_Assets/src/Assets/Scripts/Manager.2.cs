@@ -2,10 +2,7 @@ using System.Collections;
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using strange.extensions.signal.impl;
-using tallara;
 using Facebook.Unity;
-using Facebook.MiniJSON;
 
 public partial class Manager : MonoBehaviour {
 
