@@ -12,6 +12,7 @@ namespace BibleQuizHost {
 			Engine.RegisterScene ("Intro", BuildIntro);
 			Engine.RegisterScene ("Menu", BuildMenu);
 			Engine.RegisterScene ("Play", BuildPlay);
+			Engine.FrameEnded -= Triggers.Check;
 			Engine.FrameEnded += Triggers.Check;
 		}
 

@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Linq;
+using BibleQuizHost;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+namespace BibleQuizTests {
+
+	// Runs the game as the start does: example's scene builders, its commands, what the scripts print.
+	public static class Game {
+
+		// A new player (empty PlayerPrefs in a file of the test's own), the game's static state as at
+		// a fresh start, and the scene loaded through the start's builders.
+		public static void Start (string scene, Action<string> prefs = null) {
+			string file = Path.Combine (Path.GetTempPath (), "biblequiz-test-prefs-" + Environment.ProcessId + ".txt");
+			File.Delete (file);
+			Environment.SetEnvironmentVariable ("BIBLEQUIZ_PREFS", file);
+			Engine.Reset ();
+			if (prefs != null) prefs (file);
+			JeziciAnimacije.izabraniJezik = "en";
+			JeziciAnimacije.cantFindConnection = false;
+			JeziciAnimacije.currentDate = new DateTime ();
+			AuticScript.whatmusic = "quizMusic";
+			StartUpGameObject.PayForTests = false;
+			if (Facebook.Unity.FB.IsLoggedIn) Facebook.Unity.FB.LogOut ();
+			PlayerInfo.Load ();
+			MenuScript.Load ();
+			MenuScript.soundOn = MenuScript.musicOn = true;
+			MenuScript.loggedIn = false;
+			Scenes.Register ();
+			Application.LoadLevel (scene);
+		}
+
+		// Runs the start's commands, one a line; returns what was printed meanwhile.
+		public static string Do (params string[] lines) {
+			TextWriter console = Console.Out;
+			StringWriter output = new StringWriter ();
+			Console.SetOut (output);
+			try {
+				foreach (string line in lines) Program.Run (Program.Split (line));
+			} finally {
+				Console.SetOut (console);
+			}
+			return output.ToString ();
+		}
+
+		public static GameObject Find (string name) {
+			return Engine.FindExisting (name);
+		}
+
+		public static string Text (string name) {
+			return Find (name).GetComponent<TextMesh> ().text;
+		}
+
+		public static Manager Manager {
+			get { return Find ("Main Camera").GetComponent<Manager> (); }
+		}
+
+		public static string AnswerButton (int n) {
+			return "\"Main Camera/Odgovor/Odgovor " + n + "/odgovor\"";
+		}
+
+		// The number (1-4) of the button that shows the question's right answer.
+		public static int RightAnswer () {
+			string right = Manager.pitanje [2];
+			return Enumerable.Range (1, 4).First (n => Text ("Main Camera/Odgovor/Odgovor " + n + "/odgovor/pitanje") == right);
+		}
+
+		// Waits until a question's answers are out and the countdown runs.
+		public static void WaitForQuestion () {
+			Do ("wait 6");
+		}
+
+		// Where a car stands on the race's path, in frames (0 to 2748).
+		public static float PathFrame (string carrier) {
+			return Find (carrier).GetComponent<Animation> () ["Animacija Putanje"].normalizedTime * 2748f;
+		}
+	}
+}
