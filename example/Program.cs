@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace BibleQuizHost {
@@ -13,7 +14,7 @@ namespace BibleQuizHost {
 	//   hold NAME|PATH S       press, hold S seconds, release
 	//   drag NAME|PATH DX DY   press on that object, move the pointer by DX, DY pixels, release
 	//   back                   the back key
-	//   send NAME METHOD [ARG] SendMessage to that object (an int or bool ARG is passed as such)
+	//   send NAME METHOD [ARG] SendMessage to that object (an int or bool ARG is passed as such, unless the method takes only text)
 	//   show NAME|PATH         its text, active, renderer and collider state
 	//   prefs                  the PlayerPrefs
 	//   scene                  the loaded scene
@@ -71,7 +72,8 @@ namespace BibleQuizHost {
 				Engine.Frame ();
 				break;
 			case "send":
-				Target (w [1]).SendMessage (w [2], w.Count > 3 ? Argument (w [3]) : null);
+				GameObject receiver = Target (w [1]);
+				receiver.SendMessage (w [2], w.Count > 3 ? Argument (w [3], receiver, w [2]) : null);
 				break;
 			case "show":
 				Console.WriteLine (Show (w [1]));
@@ -100,6 +102,16 @@ namespace BibleQuizHost {
 			return s;
 		}
 
+		// A method that takes only text (GetJar's ReciveJar("25")) gets the word as written.
+		static object Argument (string s, GameObject to, string method) {
+			object a = Argument (s);
+			List<Type> types = to.GetComponentsInChildren<MonoBehaviour> ().Where (b => b.gameObject == to)
+				.SelectMany (b => b.GetType ().GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where (m => m.Name == method && m.GetParameters ().Length == 1)
+				.Select (m => m.GetParameters () [0].ParameterType).ToList ();
+			return types.Contains (typeof (string)) && !types.Any (t => t.IsInstanceOfType (a)) ? s : a;
+		}
+
 		// The object the player points at: the live one of that name or path, else a blank one.
 		static GameObject Target (string name) {
 			return Engine.FindExisting (name) ?? GameObject.Find (name);
@@ -111,6 +123,9 @@ namespace BibleQuizHost {
 			List<string> parts = new List<string> { name + ":", "active=" + go.activeInHierarchy };
 			TextMesh text = go.GetComponent<TextMesh> ();
 			parts.Add ("text=\"" + text.text + "\"");
+			foreach (GUIText gui in go.GetComponentsInChildren<GUIText> ()) {
+				if (gui.gameObject == go) parts.Add ("guitext=\"" + gui.text + "\" color=" + gui.material.color);
+			}
 			parts.Add ("renderer=" + go.GetComponent<Renderer> ().enabled);
 			parts.Add ("collider=" + go.GetComponent<Collider> ().enabled);
 			Animation anim = go.GetComponent<Animation> ();

@@ -14,6 +14,23 @@ namespace BibleQuizHost {
 			Engine.RegisterScene ("Play", BuildPlay);
 			Engine.FrameEnded -= Triggers.Check;
 			Engine.FrameEnded += Triggers.Check;
+			Engine.FrameEnded -= ClipCurves;
+			Engine.FrameEnded += ClipCurves;
+		}
+
+		// What the scene's clips (not rebuilt) do to a button the scripts rely on: played forwards the
+		// clip brings the button in and turns its collider on, played backwards it takes it away.
+		static readonly (string button, string clip)[] Buttons = {
+			("Dugme veliko play", "VelikoPlayDugme"),
+		};
+
+		static void ClipCurves () {
+			foreach (var b in Buttons) {
+				GameObject go = Engine.FindExisting (b.button);
+				if (go == null) continue;
+				Animation anim = go.GetComponent<Animation> ();
+				if (anim.IsPlaying (b.clip)) go.GetComponent<Collider> ().enabled = anim [b.clip].speed > 0;
+			}
 		}
 
 		static GameObject Make (string name, Transform parent = null) {
@@ -48,6 +65,7 @@ namespace BibleQuizHost {
 		}
 
 		public static void BuildMenu () {
+			KeepIntro ();
 			GameObject camera = Make ("Main Camera");
 			camera.AddComponent<Camera> ();
 			camera.AddComponent<MenuScript> ();
@@ -60,10 +78,15 @@ namespace BibleQuizHost {
 		public static void BuildPlay () {
 			KeepIntro ();
 			KeepFacebookManager ();
+			// the store object the language screen leaves behind (JeziciAnimacije.Awake)
+			if (Engine.FindExisting ("StartUpGameObject(Clone)") == null) {
+				Object.DontDestroyOnLoad (Object.Instantiate (Resources.Load ("StartUpGameObject") as GameObject));
+			}
 			Triggers.Cars.Clear ();
 			for (int i = 1; i <= 4; i++) {
 				GameObject carrier = Make (i == 1 ? "Nosi animaciju Putanje" : "Nosi animaciju Putanje" + i);
 				GameObject car = Make (i == 1 ? "auto1" : "player" + i, carrier.transform);
+				car.transform.localPosition = new Vector3 (2f * i, 0, 10); // side by side on the start line, where the camera can look
 				Transform body = Make ("telo", car.transform).transform;
 				GameObject wheels = Make ("kolca", body);
 				AuticScript autic = car.AddComponent<AuticScript> ();
@@ -136,6 +159,7 @@ namespace BibleQuizHost {
 			foreach (var t in Path) {
 				GameObject go = new GameObject (t.name);
 				if (t.name.StartsWith ("Kompas")) go.transform.parent = kompasHolder.transform;
+				if (t.name == "Kraj") go.transform.position = new Vector3 (0, 0, 100); // the finish, where LookAtEnd turns the camera
 				colliders [t.name] = go.AddComponent<BoxCollider> ();
 			}
 			colliders ["EndPrecica"] = new GameObject ("EndPrecica").AddComponent<BoxCollider> ();

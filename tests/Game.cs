@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using BibleQuizHost;
 using UnityEngine;
 using Xunit;
@@ -19,6 +20,7 @@ namespace BibleQuizTests {
 			File.Delete (file);
 			Environment.SetEnvironmentVariable ("BIBLEQUIZ_PREFS", file);
 			Engine.Reset ();
+			UnpredictableRandom ();
 			if (prefs != null) prefs (file);
 			JeziciAnimacije.izabraniJezik = "en";
 			JeziciAnimacije.cantFindConnection = false;
@@ -69,9 +71,36 @@ namespace BibleQuizTests {
 			return Enumerable.Range (1, 4).First (n => Text ("Main Camera/Odgovor/Odgovor " + n + "/odgovor/pitanje") == right);
 		}
 
-		// Waits until a question's answers are out and the countdown runs.
+		// Waits until a question's answers are out and can be tapped (at most a minute).
 		public static void WaitForQuestion () {
-			Do ("wait 6");
+			for (int i = 0; i < 240 && !Field<bool> ("clickAble"); i++) Do ("wait 0.25");
+		}
+
+		// The engine's Random: a new unseeded one, or one that always gives the top of each range.
+		static readonly FieldInfo rng = typeof (UnityEngine.Random).GetField ("rng", BindingFlags.NonPublic | BindingFlags.Static);
+
+		public static void UnpredictableRandom () {
+			rng.SetValue (null, new System.Random ());
+		}
+
+		public static void HighestRandom () {
+			rng.SetValue (null, new Highest ());
+		}
+
+		class Highest : System.Random {
+			public override int Next (int min, int max) { return max - 1; }
+			public override double NextDouble () { return 0.999; }
+		}
+
+		// A field of the Manager the scripts keep private (read or set as the game's own code does).
+		public static T Field<T> (string name) {
+			return (T) typeof (Manager).GetField (name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue (Manager);
+		}
+
+		// Puts a car at a frame of the race's path before the race's first frame (so that no trigger
+		// on the way there is crossed).
+		public static void PlaceCar (string carrier, float frame) {
+			Find (carrier).GetComponent<Animation> () ["Animacija Putanje"].normalizedTime = frame / 2748f;
 		}
 
 		// Where a car stands on the race's path, in frames (0 to 2748).

@@ -326,7 +326,7 @@ public partial class Manager : MonoBehaviour
         }
         if (whatAnimation3 == "Animacija Putanje" && whatAnimation3 == "Animacija Putanje" && stopPl3 && order[0] == 1)
         {
-            if ((int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800)
+            if ((int)(player2.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800)
             {
                 if (Random.Range(0, 10) > 3)
                 {

@@ -11,9 +11,9 @@ public static class AnimationExtensions {
 	public static float leftFrames1, leftFrames2, leftFrames3, leftFrames4;
 	public static float totalFramesPlay;
 
-	// Moves the clip on by frames/totalFrames from where it stands. clamp: stop at the clip's end,
-	// else wrap around (the carousel). A set braker{player} stops the move early; the frames not
-	// moved stay in leftFrames{player}.
+	// Moves the clip on by frames/totalFrames from where it stands, then done(true). clamp: stop at
+	// the clip's end, else wrap around. A set braker{player} stops the move early (then done(true));
+	// the frames not moved stay in leftFrames{player}.
 	public static IEnumerator Play (this Animation anim, string clip, float frames, float totalFrames, bool clamp, bool fast, Action<bool> done, int player) {
 		SetBraker (player, false);
 		totalFramesPlay = totalFrames;
@@ -30,17 +30,16 @@ public static class AnimationExtensions {
 				break;
 			}
 			if (anim == null || !anim.IsPlaying (clip))
-				break;
+				yield break; // stopped by the race (a crossroads, the casino, the end)
 			moved = Mathf.Min (frames, moved + animSpeed1 * (fast ? 2f : 1f) * Time.deltaTime);
 			float t = start + moved / totalFrames;
-			if (clamp && t >= 1f) {
-				moved -= (t - 1f) * totalFrames;
-				t = 1f;
-				state.normalizedTime = t;
-				SetLeft (player, frames - moved);
-				break;
+			if (clamp && t >= 1f && moved < frames) {
+				// the clip's end (a shortcut's end, the finish) comes first: its trigger goes on from here
+				state.normalizedTime = 1f;
+				SetLeft (player, frames - (1f - start) * totalFrames);
+				yield break;
 			}
-			state.normalizedTime = t;
+			state.normalizedTime = clamp ? Mathf.Min (t, 1f) : t;
 			SetLeft (player, frames - moved);
 		}
 		done (true);
@@ -58,21 +57,16 @@ public static class AnimationExtensions {
 		return anim.Play (clip, frames, totalFrames, clamp, fast, done, player);
 	}
 
-	// The flag carousel: each flag moves by offsetFrames/totalFrames and wraps around.
+	// The flag carousel: each flag moves by offsetFrames/totalFrames at once and wraps around (the
+	// scrolling comes from the callers' moves frame after frame, so the line-up on release measures
+	// where the flags really stand, with no move still under way).
 	public static IEnumerator Play (this Animation anim, string clip, float offsetFrames, int totalFrames, bool clamp) {
 		AnimationState state = anim [clip];
 		state.speed = 0;
 		anim.Play (clip);
-		float moved = 0;
-		float sign = Mathf.Sign (offsetFrames);
-		float frames = Mathf.Abs (offsetFrames);
-		while (moved < frames) {
-			yield return null;
-			float step = Mathf.Min (frames - moved, animSpeed1 * Time.deltaTime);
-			moved += step;
-			float t = state.normalizedTime + sign * step / totalFrames;
-			state.normalizedTime = clamp ? Mathf.Clamp01 (t) : t - Mathf.Floor (t);
-		}
+		float t = state.normalizedTime + offsetFrames / totalFrames;
+		state.normalizedTime = clamp ? Mathf.Clamp01 (t) : t - Mathf.Floor (t);
+		yield break;
 	}
 
 	// Plays the (1-second) clip through in real time, so it runs while Time.timeScale is 0.

@@ -402,7 +402,7 @@ public partial class Manager : MonoBehaviour {
 			player2Maker.transform.FindChild ("slow").GetComponent<Renderer> ().enabled = false;
 		}
 		if (reverseStop3) {
-
+			reverseStop3 = false;
 			player3Icon.Stop ();
 			player3Icon.GetComponent<Renderer> ().enabled = false;
 			player3Maker.transform.FindChild ("stop").GetComponent<Renderer> ().enabled = false;

@@ -876,11 +876,11 @@ public partial class Manager : MonoBehaviour {
 								}
 								if (pressed.name == "buy energy" && PlayerInfo.energy < 25)
 								{
-									if (PlayerInfo.coins >= 2)
+									if (PlayerInfo.coins >= (25 - PlayerInfo.energy) * 2)
 									{
-										PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 50);
-
 										PlayerInfo.coins -= Mathf.Clamp((25 - PlayerInfo.energy) * 2, 0, 50);
+
+										PlayerInfo.energy = 25;
 										GameObject.Find("fillEnergyHolder").GetComponent<Animation>().Play();
 										EnergyHolder.localScale = new Vector3(1, PlayerInfo.energy / 25f, 1);
 										GameObject.Find("energyText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";

@@ -555,6 +555,22 @@ public partial class Manager : MonoBehaviour
         string[] price2 = prices.Split('#');
         switch (price2[0])
         {
+            case "smallCena":
+                MenuScript.coinsValues[0] = price2[1];
+                MenuScript.pricesGot++;
+                break;
+            case "mediumCena":
+                MenuScript.coinsValues[1] = price2[1];
+                MenuScript.pricesGot++;
+                break;
+            case "largeCena":
+                MenuScript.coinsValues[2] = price2[1];
+                MenuScript.pricesGot++;
+                break;
+            case "megaCena":
+                MenuScript.coinsValues[3] = price2[1];
+                MenuScript.pricesGot++;
+                break;
             default:
                 break;
         }
