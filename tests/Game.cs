@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
+using System.Net.Sockets;
+using System.Net;
 using BibleQuizHost;
 using UnityEngine;
 using Xunit;
@@ -106,6 +109,32 @@ namespace BibleQuizTests {
 		// Where a car stands on the race's path, in frames (0 to 2748).
 		public static float PathFrame (string carrier) {
 			return Find (carrier).GetComponent<Animation> () ["Animacija Putanje"].normalizedTime * 2748f;
+		}
+
+		public static void WithEnv (string name, string value, Action body) {
+			string before = Environment.GetEnvironmentVariable (name);
+			Environment.SetEnvironmentVariable (name, value);
+			try {
+				body ();
+			} finally {
+				Environment.SetEnvironmentVariable (name, before);
+			}
+		}
+
+		// stubs/TimeServer's own code on a free loopback port; returns "127.0.0.1:port".
+		public static string StartTimeServer () {
+			TcpListener free = new TcpListener (IPAddress.Loopback, 0);
+			free.Start ();
+			int port = ((IPEndPoint) free.LocalEndpoint).Port;
+			free.Stop ();
+			MethodInfo main = Assembly.Load ("TimeServer").GetType ("Program").GetMethod ("Main", BindingFlags.Static | BindingFlags.NonPublic);
+			new Thread (() => {
+				try { main.Invoke (null, new object[] { new[] { port.ToString () } }); } catch (Exception) { }
+			}) { IsBackground = true }.Start ();
+			for (int i = 0; i < 100; i++) {
+				try { using (new TcpClient ("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep (50); }
+			}
+			return "127.0.0.1:" + port;
 		}
 	}
 }

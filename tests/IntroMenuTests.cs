@@ -46,24 +46,6 @@ namespace BibleQuizTests {
 			return "string\tIzabraniJezik\t" + code + "\n";
 		}
 
-		static void WithEnv (string name, string value, Action body) {
-			string before = Environment.GetEnvironmentVariable (name);
-			Environment.SetEnvironmentVariable (name, value);
-			try {
-				body ();
-			} finally {
-				Environment.SetEnvironmentVariable (name, before);
-			}
-		}
-
-		static int FreePort () {
-			TcpListener l = new TcpListener (IPAddress.Loopback, 0);
-			l.Start ();
-			int port = ((IPEndPoint) l.LocalEndpoint).Port;
-			l.Stop ();
-			return port;
-		}
-
 		// Job 1
 		[Fact]
 		public void ArrowsTurnTheCarouselPlaySavesTheCentredLanguageAndTheIntroOpensTheMenu () {
@@ -139,15 +121,7 @@ namespace BibleQuizTests {
 		// Job 2
 		[Fact]
 		public void AtStartTheTimeComesFromTheTimeServer () {
-			int port = FreePort ();
-			MethodInfo main = Assembly.Load ("TimeServer").GetType ("Program").GetMethod ("Main", BindingFlags.Static | BindingFlags.NonPublic);
-			new Thread (() => {
-				try { main.Invoke (null, new object[] { new[] { port.ToString () } }); } catch (Exception) { }
-			}) { IsBackground = true }.Start ();
-			for (int i = 0; i < 100; i++) {
-				try { using (new TcpClient ("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep (50); }
-			}
-			WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:" + port, () => {
+			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", Game.StartTimeServer (), () => {
 				Game.Start ("Intro");
 				Game.Do ("wait 2");
 			});
@@ -159,7 +133,7 @@ namespace BibleQuizTests {
 		// Job 2: no server answers -> the no-net flag, no time.
 		[Fact]
 		public void WithoutTheTimeServerCantFindConnectionIsSet () {
-			WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:" + FreePort (), () => {
+			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:1", () => {
 				Game.Start ("Intro");
 				Game.Do ("wait 0.5");
 				Assert.False (JeziciAnimacije.cantFindConnection); // the request waits a second first
@@ -184,7 +158,7 @@ namespace BibleQuizTests {
 		// Job 4
 		[Fact]
 		public void OnTheMenuFacebookSignsInShowingTheNameAndASecondPressSignsOut () {
-			WithEnv ("BIBLEQUIZ_FB_USER", "Ana", () => {
+			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Ana", () => {
 				Game.Start ("Menu");
 				Game.Do ("wait 1", "send FacebookManager UserLogin", "wait 1");
 				Assert.Equal ("Ana", Game.Text ("PlayerName"));
@@ -202,7 +176,7 @@ namespace BibleQuizTests {
 		// Job 4: no user signs in (cancelled).
 		[Fact]
 		public void WithNoFacebookUserTheNoInternetNoticePlaysAndAprvoeNoNetIsSet () {
-			WithEnv ("BIBLEQUIZ_FB_USER", null, () => {
+			Game.WithEnv ("BIBLEQUIZ_FB_USER", null, () => {
 				Game.Start ("Menu");
 				Game.Do ("wait 1", "send FacebookManager UserLogin", "wait 0.2");
 			});

@@ -39,32 +39,6 @@ namespace BibleQuizTests {
 			return false;
 		}
 
-		static void WithEnv (string name, string value, Action body) {
-			string before = Environment.GetEnvironmentVariable (name);
-			Environment.SetEnvironmentVariable (name, value);
-			try {
-				body ();
-			} finally {
-				Environment.SetEnvironmentVariable (name, before);
-			}
-		}
-
-		// stubs/TimeServer's own code on a free loopback port; returns "127.0.0.1:port".
-		static string StartTimeServer () {
-			TcpListener free = new TcpListener (IPAddress.Loopback, 0);
-			free.Start ();
-			int port = ((IPEndPoint) free.LocalEndpoint).Port;
-			free.Stop ();
-			MethodInfo main = Assembly.Load ("TimeServer").GetType ("Program").GetMethod ("Main", BindingFlags.Static | BindingFlags.NonPublic);
-			new Thread (() => {
-				try { main.Invoke (null, new object[] { new[] { port.ToString () } }); } catch (Exception) { }
-			}) { IsBackground = true }.Start ();
-			for (int i = 0; i < 100; i++) {
-				try { using (new TcpClient ("127.0.0.1", port)) break; } catch (SocketException) { Thread.Sleep (50); }
-			}
-			return "127.0.0.1:" + port;
-		}
-
 		// Job 16
 		[Fact]
 		public void PauseOpensTheProfileAndTheSoundSettingsAreReadBackAtTheNextStart () {
@@ -255,7 +229,7 @@ namespace BibleQuizTests {
 		public void AHardCityQuestionOffersTheShareAndSharingSignsInAndGivesTwoTokens () {
 			AnswerAt (2.8f, "_city");
 			Assert.True (PlaysWithin (5, "shareQuestion", "rateApp", 1));
-			WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => Game.Do ("tap faceShare"));
+			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => Game.Do ("tap faceShare"));
 			Assert.True (Facebook.Unity.FB.IsLoggedIn);
 			Assert.Equal (2, PlayerInfo.tokens);
 			Assert.Equal (2, PlayerPrefs.GetInt ("tokens"));
@@ -280,7 +254,7 @@ namespace BibleQuizTests {
 		// Job 20: the end card's "Dugme face" (signed in at the menu) and the sign-in callbacks.
 		[Fact]
 		public void TheEndCardSharesTheScoreAndTheCallbacksSaveTheName () {
-			WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => {
+			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => {
 				Game.Start ("Menu", f => PlayerPrefs.SetInt ("Tutorial", 1));
 				Game.Do ("wait 1", "send FacebookManager UserLogin", "send Intro LoadPlayFunction", "wait 20");
 			});
@@ -323,7 +297,7 @@ namespace BibleQuizTests {
 			Assert.Equal (JeziciAnimacije.currentDate.Minute, PlayerPrefs.GetInt ("minutes"));
 			Assert.Equal (string.Join ("|", MenuScript.achievments), PlayerPrefs.GetString ("achievements"));
 
-			WithEnv ("BIBLEQUIZ_WWW_HOST", StartTimeServer (), () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 5"));
+			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", Game.StartTimeServer (), () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 5"));
 			Assert.Equal (4, PlayerPrefs.GetInt ("rateNum"));
 			Assert.Equal ("0", Game.Text ("Timer"));
 			Assert.Equal (0, PlayerInfo.answeredQuestions);
@@ -341,9 +315,9 @@ namespace BibleQuizTests {
 			Game.Do ("wait 20");
 			PlayerInfo.energy = 3;
 			JeziciAnimacije.currentDate = DateTime.Now.AddHours (-5);
-			WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:1", () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 2"));
+			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:1", () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 2"));
 			Assert.Equal (3, PlayerInfo.energy);
-			WithEnv ("BIBLEQUIZ_WWW_HOST", StartTimeServer (), () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 2"));
+			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", Game.StartTimeServer (), () => Game.Do ("send \"Main Camera\" OnApplicationPause false", "wait 2"));
 			Assert.Equal (25, PlayerInfo.energy);
 		}
 
