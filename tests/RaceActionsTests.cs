@@ -154,8 +154,10 @@ namespace BibleQuizTests {
 			}
 			Assert.Equal (before [2], Frame (2));
 			foreach (int i in new[] { 1, 3 }) {
-				float moved = shortcut [i] ? Frame (i) - 362 + 20 + 261 - before [i] : Frame (i) - before [i];
-				Assert.InRange (moved, 1, 125.01f); // an opponent moves 127 to 250 unslowed
+				// the distance it went: a shortcut is 20 frames from 261 to 362, where it may still be
+				Animation a = Anim (Carriers [i]);
+				float at = a.IsPlaying ("Precica1") ? 261 + 20 * a ["Precica1"].normalizedTime : shortcut [i] ? Frame (i) - 81 : Frame (i);
+				Assert.InRange (at - before [i], 1, 125.01f); // an opponent moves 127 to 250 unslowed
 			}
 			Assert.False (Game.Find ("Plane65/stop").GetComponent<Renderer> ().enabled);
 			Assert.False (Game.Find ("Plane66/slow").GetComponent<Renderer> ().enabled);
@@ -232,7 +234,7 @@ namespace BibleQuizTests {
 		}
 
 		[Fact]
-		public void AnOpponentTakesAShortcutByChanceAtMostOnceAndComesBackOnThePathAtItsEnd () {
+		public void AnOpponentAtACrossroadsTakesTheShortcutByChanceAndComesBackOnThePathAtItsEnd () {
 			Race ();
 			AnswerRight ();
 			while (Frame (1) < 40) Game.Do ("wait 0.1");

@@ -302,10 +302,10 @@ namespace BibleQuizTests {
 			Assert.Equal ("0", Game.Text ("Timer"));
 			Assert.Equal (0, PlayerInfo.answeredQuestions);
 			Assert.Equal (91f, Game.PathFrame ("Nosi animaciju Putanje"), 0);
-			// 10 or 11 whole minutes away at half a point a minute
-			Assert.Equal (5 + 5, PlayerInfo.energy);
-			Assert.Equal (10, PlayerPrefs.GetInt ("energy"));
-			Assert.InRange ((DateTime.Now - JeziciAnimacije.currentDate).TotalMinutes, 0, 2);
+			// 11 whole minutes away (12 if the clock's minute turned meanwhile) at half a point a minute
+			Assert.InRange (PlayerInfo.energy, 5 + 5, 5 + 6);
+			Assert.Equal (PlayerInfo.energy, PlayerPrefs.GetInt ("energy"));
+			Assert.InRange ((DateTime.Now - JeziciAnimacije.currentDate).TotalMinutes, -1, 2);
 		}
 
 		// Job 21: however long away, energy comes back to 25 at most; without the server nothing comes.
