@@ -212,5 +212,20 @@ namespace BibleQuizTests {
 			Assert.False (Game.Field<bool> ("buySmall"));
 			Assert.True (Game.Find ("Dugme veliko play").GetComponent<Collider> ().enabled);
 		}
+
+		[Fact]
+		public void AQuestionComesBackOnlyWhenItsLevelIsUsedUpAndTheAskedOnesAreKeptAcrossRaces () {
+			Game.Start ("Play", NoTutorial);
+			XMLParser parser = Game.Find ("Main Camera").GetComponent<XMLParser> ();
+			string[] asked = { parser.returnQuestion (1) [1], parser.returnQuestion (1) [1] };
+			parser.saveLists ();
+			Application.LoadLevel ("Play");
+			parser = Game.Find ("Main Camera").GetComponent<XMLParser> ();
+			string[] rest = Enumerable.Range (0, 4).Select (i => parser.returnQuestion (1) [1]).ToArray ();
+			Assert.Equal (6, asked.Concat (rest).Distinct ().Count ());
+			string[] question = parser.returnQuestion (1);
+			Assert.Contains (question [1], asked.Concat (rest));
+			Assert.Equal (7, question.Length);
+		}
 	}
 }
