@@ -92,6 +92,7 @@ namespace BibleQuizHost {
 				AuticScript autic = car.AddComponent<AuticScript> ();
 				autic.cikica = Make ("cikica", wheels.transform);
 				autic.brodic = Make ("brodic", wheels.transform);
+				autic.brodic.SetActive (false); // the boat shows only on water
 				wheels.AddComponent<KolcaScript> ();
 				Triggers.Cars.Add (carrier);
 			}
