@@ -60,6 +60,10 @@ namespace BibleQuizTests {
 			return Find (name).GetComponent<TextMesh> ().text;
 		}
 
+		public static Animation Anim (string name) {
+			return Find (name).GetComponent<Animation> ();
+		}
+
 		public static Manager Manager {
 			get { return Find ("Main Camera").GetComponent<Manager> (); }
 		}

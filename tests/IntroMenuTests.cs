@@ -32,10 +32,6 @@ namespace BibleQuizTests {
 			return go != null && go.GetComponent<AudioSource> ().isPlaying;
 		}
 
-		static Animation Anim (string name) {
-			return Game.Find (name).GetComponent<Animation> ();
-		}
-
 		static void AssertAt (Vector3 expected, Vector3 actual) {
 			Assert.Equal (expected.x, actual.x, 3);
 			Assert.Equal (expected.y, actual.y, 3);
@@ -60,7 +56,7 @@ namespace BibleQuizTests {
 			Game.Do ("tap \"Dugme veliko play\"", "wait 0.5");
 			Assert.Equal ("_en2", PlayerPrefs.GetString ("IzabraniJezik"));
 			Assert.Equal ("_en2", JeziciAnimacije.izabraniJezik);
-			Assert.True (Anim ("Intro").IsPlaying ("Intro bible"));
+			Assert.True (Game.Anim ("Intro").IsPlaying ("Intro bible"));
 			Game.Do ("send Intro LoadMenuFunction", "wait 0.5");
 			Assert.Equal ("Menu", Application.loadedLevelName);
 			Assert.NotNull (Game.Find ("Intro"));
@@ -169,7 +165,7 @@ namespace BibleQuizTests {
 				Assert.False (Game.Find ("Main Camera").GetComponent<MenuScript> ().aprvoeNoNet);
 				Game.Do ("send FacebookManager UserLogin", "wait 0.2");
 				Assert.False (Facebook.Unity.FB.IsLoggedIn);
-				Assert.Equal (-1f, Anim ("Loading") ["Loading start 1"].speed);
+				Assert.Equal (-1f, Game.Anim ("Loading") ["Loading start 1"].speed);
 			});
 		}
 
@@ -181,8 +177,8 @@ namespace BibleQuizTests {
 				Game.Do ("wait 1", "send FacebookManager UserLogin", "wait 0.2");
 			});
 			Assert.True (Game.Find ("Main Camera").GetComponent<MenuScript> ().aprvoeNoNet);
-			Assert.True (Anim ("nointernet").IsPlaying ("NoConnection"));
-			Assert.Equal (-1f, Anim ("Loading") ["Loading start 1"].speed);
+			Assert.True (Game.Anim ("nointernet").IsPlaying ("NoConnection"));
+			Assert.Equal (-1f, Game.Anim ("Loading") ["Loading start 1"].speed);
 			Assert.False (MenuScript.loggedIn);
 			Assert.False (PlayerPrefs.HasKey ("name"));
 		}
@@ -193,7 +189,7 @@ namespace BibleQuizTests {
 			Game.Start ("Menu");
 			string printed = Game.Do ("wait 1", "send Intro LoadMenuFunction2");
 			Assert.Contains ("StartCMSAction Play", printed);
-			Assert.True (Anim ("Dugme veliko play").isPlaying);
+			Assert.True (Game.Anim ("Dugme veliko play").isPlaying);
 			Assert.Equal (1, PlayerPrefs.GetInt ("firstFace"));
 			Animator notice = Game.Find ("facenotif").GetComponent<Animator> ();
 			Assert.True (notice.GetBool ("IsOpen"));
@@ -202,7 +198,7 @@ namespace BibleQuizTests {
 			Assert.False (notice.GetBool ("IsOpen")); // the Facebook notice only the first time
 			Game.Do ("send Intro LoadPlayFunction", "wait 1");
 			Assert.Equal ("Play", Application.loadedLevelName);
-			Assert.Equal (1f, Anim ("Intro") ["ZoomPlanet"].speed);
+			Assert.Equal (1f, Game.Anim ("Intro") ["ZoomPlanet"].speed);
 			Game.Do ("wait 20");
 			Assert.Equal (Game.Manager.pitanje [2], Game.Text ("Main Camera/Odgovor/Odgovor " + Game.RightAnswer () + "/odgovor/pitanje"));
 		}
@@ -212,7 +208,7 @@ namespace BibleQuizTests {
 		public void TheMenusAnimationEventsPlayTheirClipsSoundsAndPlaces () {
 			Game.Start ("Menu");
 			Game.Do ("wait 1", "send \"Karakter telo\" PlayIdle");
-			Animation body = Anim ("Karakter telo");
+			Animation body = Game.Anim ("Karakter telo");
 			Assert.True (body.IsPlaying ("Karakter idle 1"));
 			Game.Do ("send \"Karakter telo\" PlayAchivementsIdle");
 			Assert.True (body.IsPlaying ("Karakter achievements idle"));
@@ -222,11 +218,11 @@ namespace BibleQuizTests {
 			Game.Do ("send \"Inapp kolca\" Otvaranje");
 			AssertAt (new Vector3 (76.96434f, 198.6888f, -13.82921f), Game.Find ("Inapp holder").transform.position);
 			Game.Do ("send \"Inapp kolca\" PlayAnim");
-			Assert.True (Anim ("Inapp kolca").IsPlaying ("Inapp Idle"));
+			Assert.True (Game.Anim ("Inapp kolca").IsPlaying ("Inapp Idle"));
 			Game.Do ("send \"Inapp kolca\" Zatvaranje");
 			AssertAt (new Vector3 (180.21687f, 197.349f, -13.82921f), Game.Find ("Inapp holder").transform.position);
 			Game.Do ("send Loading PlayLoading");
-			Assert.True (Anim ("Loading").IsPlaying ("Loading"));
+			Assert.True (Game.Anim ("Loading").IsPlaying ("Loading"));
 		}
 
 		// Job 6: the options sound comes again every 3 s and stopHm ends it.
@@ -257,13 +253,13 @@ namespace BibleQuizTests {
 			Assert.False (Sounding ("KarakterRazmislja"));
 			Assert.False (Sounding ("KarakterPlayDugme"));
 			Game.Find ("Inapp holder").transform.position = Vector3.zero;
-			Anim ("Inapp kolca") ["Inapp Dolazi"].speed = -1;
+			Game.Anim ("Inapp kolca") ["Inapp Dolazi"].speed = -1;
 			Game.Do ("send \"Inapp kolca\" Otvaranje", "send \"Inapp kolca\" PlayAnim");
 			AssertAt (new Vector3 (180.21687f, 197.349f, -13.82921f), Game.Find ("Inapp holder").transform.position);
-			Assert.False (Anim ("Inapp kolca").IsPlaying ("Inapp Idle"));
-			Anim ("Loading") ["Loading start 1"].speed = -1;
+			Assert.False (Game.Anim ("Inapp kolca").IsPlaying ("Inapp Idle"));
+			Game.Anim ("Loading") ["Loading start 1"].speed = -1;
 			Game.Do ("send Loading PlayLoading");
-			Assert.False (Anim ("Loading").IsPlaying ("Loading"));
+			Assert.False (Game.Anim ("Loading").IsPlaying ("Loading"));
 		}
 	}
 }

@@ -22,12 +22,8 @@ namespace BibleQuizTests {
 			Game.Do ("tap " + Game.AnswerButton (Game.RightAnswer ()), "wait 15");
 		}
 
-		static Animation Anim (string name) {
-			return Game.Find (name).GetComponent<Animation> ();
-		}
-
 		static bool Playing (string name, string clip, float speed) {
-			return Anim (name).IsPlaying (clip) && Anim (name) [clip].speed == speed;
+			return Game.Anim (name).IsPlaying (clip) && Game.Anim (name) [clip].speed == speed;
 		}
 
 		// Whether that clip plays that way at some frame within the next seconds (a clip lasts 1 s).
@@ -49,7 +45,7 @@ namespace BibleQuizTests {
 			Assert.False (Game.Find ("Dugme veliko play").GetComponent<Collider> ().enabled);
 
 			Game.Do ("tap \"Dugme profil\"");
-			Assert.True (Anim ("Meni profil").IsPlaying ("Meni profil se otvara"));
+			Assert.True (Game.Anim ("Meni profil").IsPlaying ("Meni profil se otvara"));
 			Assert.Equal ("Level: 1", Game.Text ("LevelText"));
 			Assert.Equal ("Exp:" + PlayerInfo.expiriance + "/50", Game.Text ("expText"));
 			Assert.Equal ("Questions: 1", Game.Text ("questionsText"));
@@ -63,7 +59,7 @@ namespace BibleQuizTests {
 			Game.Do ("tap \"Dugme leaderboard\"");
 			Assert.True (Playing ("Meni profil", "leaderBoard", 1));
 			Game.Do ("back");
-			Assert.True (Anim ("Meni profil").IsPlaying ("Meni profil se zatvara"));
+			Assert.True (Game.Anim ("Meni profil").IsPlaying ("Meni profil se zatvara"));
 
 			Game.Do ("tap \"Dugme muzika\"", "tap \"Dugme sound\"");
 			Assert.False (MenuScript.musicOn);
@@ -104,7 +100,7 @@ namespace BibleQuizTests {
 			Assert.True (Game.Find ("Kraj").GetComponent<Collider> ().enabled);
 			Game.Do ("tap \"Dugme main\"", "tap Yes", "wait 1.5");
 			Assert.False (Game.Find ("Kraj").GetComponent<Collider> ().enabled);
-			Assert.True (Anim ("Intro").IsPlaying ("Vraca se u meni"));
+			Assert.True (Game.Anim ("Intro").IsPlaying ("Vraca se u meni"));
 		}
 
 		// Job 18
@@ -359,7 +355,7 @@ namespace BibleQuizTests {
 
 			GameObject car = Game.Find ("auto1");
 			AuticScript autic = car.GetComponent<AuticScript> ();
-			Animation wheels = Anim ("auto1/telo/kolca");
+			Animation wheels = Game.Anim ("auto1/telo/kolca");
 			car.SendMessage ("OnTriggerEnter", Game.Find ("Brodic").GetComponent<Collider> ());
 			Assert.Equal ("Brodic", autic.GetCurrentState ());
 			Assert.True (!autic.cikica.activeSelf && autic.brodic.activeSelf && wheels.IsPlaying ("Brodic Move"));
