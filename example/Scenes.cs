@@ -118,6 +118,7 @@ namespace BibleQuizHost {
 			foreach (string marker in new[] { "Plane11", "Plane64", "Plane65", "Plane66" }) Make (marker, markers);
 			Make ("Dugme pauza", Make ("holderPauza").transform);
 			Make ("Tutorial text", Make ("Tutorial holder").transform);
+			Make ("Dugme veliko play").GetComponent<Collider> ().enabled = false; // away until "VelikoPlayDugme" brings it in
 			camera.AddComponent<XMLParser> ();
 			Manager manager = camera.AddComponent<Manager> ();
 			manager.powerOn = new Material ("powerOn");
