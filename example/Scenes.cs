@@ -113,12 +113,12 @@ namespace BibleQuizHost {
 				Make ("pitanje", Make ("odgovor", Make ("Odgovor " + i, odgovor).transform).transform);
 			}
 			Triggers.Build ();
+			Make ("Dugme veliko play").GetComponent<Collider> ().enabled = false; // away until "VelikoPlayDugme" brings it in
 			// parents the scripts reach through transform.parent
 			Transform markers = Make ("Dugmici pozicija igraca").transform;
 			foreach (string marker in new[] { "Plane11", "Plane64", "Plane65", "Plane66" }) Make (marker, markers);
 			Make ("Dugme pauza", Make ("holderPauza").transform);
 			Make ("Tutorial text", Make ("Tutorial holder").transform);
-			Make ("Dugme veliko play").GetComponent<Collider> ().enabled = false; // away until "VelikoPlayDugme" brings it in
 			camera.AddComponent<XMLParser> ();
 			Manager manager = camera.AddComponent<Manager> ();
 			manager.powerOn = new Material ("powerOn");
