@@ -104,6 +104,11 @@ namespace BibleQuizTests {
 			return (T) typeof (Manager).GetField (name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue (Manager);
 		}
 
+		// The race's difficulty value (0-59, drawn when the race loads), which picks the opponents' rule.
+		public static void Difficulty (int value) {
+			typeof (Manager).GetField ("vrednostNeka", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Manager, value);
+		}
+
 		// Puts a car at a frame of the race's path before the race's first frame (so that no trigger
 		// on the way there is crossed).
 		public static void PlaceCar (string carrier, float frame) {

@@ -11,7 +11,8 @@ namespace BibleQuizTests {
 		static readonly string[] Carriers = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };
 
 		// A player past the tutorial (so every button works from the first question), with some progress,
-		// in a race whose compass (one of three, chosen at random) is not the first (150) unless asked.
+		// in a race whose compass (one of three, chosen at random) is not the first (150) unless asked,
+		// and whose difficulty (59) moves no opponent less than 127 a round.
 		static void Race (params (string key, int value)[] progress) { Race (false, progress); }
 
 		static void Race (bool firstCompass, params (string key, int value)[] progress) {
@@ -24,6 +25,7 @@ namespace BibleQuizTests {
 				if (Game.Find ("kompasHolder/Kompas1").GetComponent<Collider> ().enabled == firstCompass) break;
 				Assert.True (attempt < 60);
 			}
+			Game.Difficulty (59);
 			Game.Do ("wait 20");
 		}
 

@@ -109,6 +109,27 @@ namespace BibleQuizTests {
 			Assert.Equal (23, PlayerPrefs.GetInt ("energy"));
 		}
 
+		// Below 20 the second car moves by its own rule; a car that slowed the others is not slowed by it.
+		[Fact]
+		public void TheSecondCarMovesByTheLowDifficultysRuleAndACarsOwnSlowDoesNotHoldIt () {
+			string[] cars = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };
+			for (int slower = 1; slower <= 3; slower++) {
+				Game.Start ("Play", NoTutorial);
+				Game.HighestRandom ();
+				Game.Difficulty (5);
+				Game.PlaceCar (cars [0], 850);
+				for (int car = 1; car <= 3; car++) Game.PlaceCar (cars [car], car == slower ? 100 : 950);
+				// the countdown runs out: the player (941), behind the others, is more than 600 ahead of it
+				while (!Game.Field<bool> ("waitForContinue")) Game.Do ("wait 0.25");
+				Game.Do ("wait 1");
+				if (slower == 1) Assert.Equal (100 + (int) (169 * 0.85f), Game.PathFrame (cars [1]), 1);
+				Assert.True (Game.Find ("Plane6" + (slower == 1 ? 5 : 4) + "/slow").GetComponent<Renderer> ().enabled);
+				float before = Game.PathFrame (cars [slower]);
+				Game.Do ("tap \"Dugme veliko play\"", "wait 60"); // (a slow of the third car that stopped the player too goes on by itself)
+				Assert.InRange (Game.PathFrame (cars [slower]) - before, 126, 250); // slowed, at most 106
+			}
+		}
+
 		[Fact]
 		public void WithUnlimitedEnergyAQuestionCostsNothing () {
 			Game.Start ("Play", f => { NoTutorial (f); PlayerPrefs.SetInt ("unlimitedEnergy", 1); PlayerPrefs.SetInt ("energy", 3); });
@@ -121,6 +142,7 @@ namespace BibleQuizTests {
 		public void AnOpponentFarBehindTheLeadingOpponentStopsIt () {
 			Game.Start ("Play", NoTutorial);
 			Game.HighestRandom ();
+			Game.Difficulty (59); // (below 20 a car that far ahead of the player halves its move)
 			Game.PlaceCar ("Nosi animaciju Putanje2", 1600);
 			Game.PlaceCar ("Nosi animaciju Putanje4", 1500);
 			Game.WaitForQuestion ();
@@ -198,6 +220,14 @@ namespace BibleQuizTests {
 			Assert.Equal (1, PlayerInfo.coins);
 			Assert.Equal (10, PlayerPrefs.GetInt ("energy"));
 			Assert.True (Game.Find ("Dugme veliko play").GetComponent<Collider> ().enabled);
+
+			// the points that came back while the offer waited are kept
+			Game.Start ("Play", f => { NoTutorial (f); PlayerPrefs.SetInt ("energy", 0); PlayerPrefs.SetInt ("coins", 3); });
+			Game.Do ("wait 265");
+			Assert.Equal (2, PlayerInfo.energy);
+			Game.Do ("tap \"buy energy2\"", "wait 1");
+			Assert.Equal (3, PlayerInfo.energy);
+			Assert.Equal (1, PlayerInfo.coins);
 		}
 
 		[Fact]

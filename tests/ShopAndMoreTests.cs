@@ -225,11 +225,25 @@ namespace BibleQuizTests {
 		public void AHardCityQuestionOffersTheShareAndSharingSignsInAndGivesTwoTokens () {
 			AnswerAt (2.8f, "_city");
 			Assert.True (PlaysWithin (5, "shareQuestion", "rateApp", 1));
+			Game.Do ("tap faceShare"); // no one signs in
+			Assert.True (Playing ("nointernet", "NoConnection", 1));
+			Assert.Equal (0, PlayerInfo.tokens);
 			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => Game.Do ("tap faceShare"));
 			Assert.True (Facebook.Unity.FB.IsLoggedIn);
 			Assert.Equal (2, PlayerInfo.tokens);
 			Assert.Equal (2, PlayerPrefs.GetInt ("tokens"));
 			Assert.True (Playing ("shareQuestion", "rateApp", -1));
+			Game.Find ("FacebookManager").GetComponent<FacebookManager> ().FeedCallBack (new CancelledShare ());
+			Assert.Equal (2, PlayerInfo.tokens);
+		}
+
+		// What the SDK answers when the player closes the share dialog without posting.
+		class CancelledShare : Facebook.Unity.IShareResult {
+			public string PostId { get { return null; } }
+			public string Error { get { return null; } }
+			public bool Cancelled { get { return true; } }
+			public string RawResult { get { return null; } }
+			public System.Collections.Generic.IDictionary<string, object> ResultDictionary { get { return null; } }
 		}
 
 		// Job 20: only a hard "_city"/"_language" question is offered; "dontShare" closes it for nothing.
@@ -352,6 +366,8 @@ namespace BibleQuizTests {
 			Game.Do ("wait 0.1");
 			Time.timeScale = 1;
 			Assert.True (particles.isPlaying);
+			// each frame's step runs on from the last one: 4 frames of 1/40 s
+			Assert.Equal (0.1f, (float) typeof (ParticleSystem).GetField ("simulated", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (particles), 3);
 
 			GameObject car = Game.Find ("auto1");
 			AuticScript autic = car.GetComponent<AuticScript> ();

@@ -18,7 +18,7 @@ public class ParticleSystemTimeScaleZero : MonoBehaviour {
 		deltaTime = (float)(Time.realtimeSinceStartup - lastInterval);
 		if (Time.timeScale == 0)
 		{
-			pSystem.Simulate(deltaTime);
+			pSystem.Simulate(deltaTime, true, false);
 			pSystem.Play();
 		}
 		lastInterval = Time.realtimeSinceStartup;

@@ -111,14 +111,16 @@ namespace UnityEngine
     }
     public sealed class BoxCollider : Collider { }
 
-    /// <summary>Plain state: Play makes isPlaying true until Stop (or Simulate, which pauses it, as in Unity). Emit shows nothing.</summary>
+    /// <summary>Plain state: Play makes isPlaying true until Stop (or Simulate, which pauses it, as in Unity). Emit shows nothing.
+    /// Simulate moves the system's simulated time on by t, from 0 when restart is set.</summary>
     public sealed class ParticleSystem : Component
     {
+        internal float simulated;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
         public void Emit(int count) { }
-        public void Simulate(float t, bool withChildren = true, bool restart = true) => isPlaying = false;
+        public void Simulate(float t, bool withChildren = true, bool restart = true) { simulated = restart ? t : simulated + t; isPlaying = false; }
     }
 
     /// <summary>Plain state with a stand-in clip 1 s long: Play makes isPlaying true; it turns false after 1 s of unscaled

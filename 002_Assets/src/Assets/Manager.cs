@@ -12,9 +12,9 @@ public partial class Manager : MonoBehaviour
         {
             slowDown = true;
         }
-        if (slowee2 && !skipSlow3)
+        if (slowee2 && skipSlow3)
         {
-            skipSlow3 = false;
+            slowDown = skipSlow3 = false;
         }
         bool stopped = false;
         if (order[0] == 2 && stopee || order[0] == 0 && order[1] == 2 && stopee)

@@ -98,7 +98,7 @@ public partial class Manager : MonoBehaviour {
 						if (PlayerInfo.coins >= 2)
 						{
 							int old = PlayerInfo.energy;
-							PlayerInfo.energy = Mathf.Clamp(PlayerInfo.coins / 2, 0, 25);
+							PlayerInfo.energy = Mathf.Clamp(old + PlayerInfo.coins / 2, 0, 25);
 							PlayerInfo.coins -= (PlayerInfo.energy - old) * 2;
 							if (PlayerInfo.coins < 0) PlayerInfo.coins = 0;
 
@@ -1810,7 +1810,7 @@ public partial class Manager : MonoBehaviour {
 							}
 							if (pressed != null)
 							{
-								if (pressed.name == clickedOn2.name)
+								if (clickedOn2 != null && pressed.name == clickedOn2.name)
 								{
 									if (pressed.name == "Odbaci" && !clickOnPower)
 									{

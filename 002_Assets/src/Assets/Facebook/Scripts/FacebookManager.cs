@@ -118,7 +118,7 @@ public class FacebookManager : MonoBehaviour {
 	}
 
 	public void FeedCallBack(IShareResult result) {
-		PlayerInfo.tokens += 2;
+		if (!result.Cancelled && result.Error == null) PlayerInfo.tokens += 2;
 		PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
 		PlayerPrefs.Save();
 		
@@ -129,7 +129,7 @@ public class FacebookManager : MonoBehaviour {
 		
 		GameObject.Find ("Dugme face").transform.GetChild (0).GetComponent<Renderer> ().enabled = false;
 		GameObject.Find ("Dugme face").transform.GetChild (1).GetComponent<Renderer> ().enabled = false;
-		PlayerInfo.tokens += 2;
+		if (!result.Cancelled && result.Error == null) PlayerInfo.tokens += 2;
 		PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
 		PlayerPrefs.Save();
 		
@@ -145,10 +145,10 @@ public class FacebookManager : MonoBehaviour {
 			GameObject.Find ("Loading").GetComponent<Animation> () ["Loading start 1"].speed = -1;
 			GameObject.Find ("Loading").GetComponent<Animation> () ["Loading start 1"].normalizedTime = 1;
 			GameObject.Find ("Loading").GetComponent<Animation> ().Play ("Loading start 1");
-			GameObject.Find("Main Camera").GetComponent<MenuScript>().aprvoeNoNet = true;
+			if (Application.loadedLevelName == "Menu") GameObject.Find("Main Camera").GetComponent<MenuScript>().aprvoeNoNet = true;
 			Debug.Log("Login error: " + result.Error.ToString());
 		}  else if (!FB.IsLoggedIn) {
-			GameObject.Find("Main Camera").GetComponent<MenuScript>().aprvoeNoNet = true;
+			if (Application.loadedLevelName == "Menu") GameObject.Find("Main Camera").GetComponent<MenuScript>().aprvoeNoNet = true;
 			GameObject.Find ("nointernet").GetComponent<Animation> () ["NoConnection"].speed = 1;
 			GameObject.Find ("nointernet").GetComponent<Animation> () ["NoConnection"].normalizedTime = 0;
 			GameObject.Find ("nointernet").GetComponent<Animation> ().Play ("NoConnection");

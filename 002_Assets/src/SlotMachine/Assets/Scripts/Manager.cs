@@ -5,8 +5,6 @@ public partial class Manager : MonoBehaviour
 {
     private void AnimInApp(string what)
     {
-        waitEn2 = false;
-
         switch(what)
         {   
             case "Removeads":        
@@ -295,6 +293,7 @@ public partial class Manager : MonoBehaviour
        
                 break;
         }
+        waitEn2 = false;
     }
 
     private void skrij()

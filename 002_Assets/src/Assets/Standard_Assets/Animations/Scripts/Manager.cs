@@ -154,8 +154,8 @@ public partial class Manager : MonoBehaviour {
 		if (slowee) {
 			slowDown = true;
 		}
-		if (slowee2 && !skipSlow2) {
-			skipSlow2 = false;
+		if (slowee2 && skipSlow2) {
+			slowDown = skipSlow2 = false;
 		}
 		bool stopped = false;
 
@@ -219,7 +219,7 @@ public partial class Manager : MonoBehaviour {
 						vred /= 2;
 					}
 				} 
-				if (vrednostNeka >= 20 && vrednostNeka < 40) {
+				else if (vrednostNeka >= 20 && vrednostNeka < 40) {
 					if (GetCurrentPoints (0) > GetCurrentPoints (1)) {
 						vred = Mathf.Clamp (moveBy + Random.Range (-50, 80), 180, 250);
 						if (pokusaj == 4) {

@@ -12,9 +12,9 @@ public partial class Manager : MonoBehaviour
         {
             slowDown = true;
         }
-        if (this.slowee2 && !this.skipSlow4)
+        if (this.slowee2 && this.skipSlow4)
         {
-            slowDown = true;
+            slowDown = false;
         }
         this.skipSlow4 = false;
         bool stopped = false;
