@@ -7,6 +7,8 @@ namespace BibleQuizTests {
 	// Jobs 7, 8, 9, 15 and 17: a race from its start to its finish, as the start plays it.
 	public class RaceTests {
 
+		static readonly string[] Cars = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };
+
 		static void NoTutorial (string file) {
 			PlayerPrefs.SetInt ("Tutorial", 1);
 		}
@@ -99,10 +101,9 @@ namespace BibleQuizTests {
 			Answer (Game.RightAnswer ());
 			Game.Do ("wait 14");
 			Assert.True (Game.Field<bool> ("waitForContinue"));
-			string[] cars = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };
-			Assert.All (cars, c => Assert.True (Game.PathFrame (c) > 0));
+			Assert.All (Cars, c => Assert.True (Game.PathFrame (c) > 0));
 			int[] order = Game.Field<int[]> ("order");
-			float[] places = order.Select (i => Game.PathFrame (cars [i])).ToArray ();
+			float[] places = order.Select (i => Game.PathFrame (Cars [i])).ToArray ();
 			Assert.Equal (places.OrderByDescending (p => p), places);
 			Game.Do ("wait 1", "tap \"Dugme veliko play\"", "wait 5");
 			Assert.Equal (23, PlayerInfo.energy);
@@ -112,21 +113,20 @@ namespace BibleQuizTests {
 		// Below 20 the second car moves by its own rule; a car that slowed the others is not slowed by it.
 		[Fact]
 		public void TheSecondCarMovesByTheLowDifficultysRuleAndACarsOwnSlowDoesNotHoldIt () {
-			string[] cars = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };
 			for (int slower = 1; slower <= 3; slower++) {
 				Game.Start ("Play", NoTutorial);
 				Game.HighestRandom ();
 				Game.Difficulty (5);
-				Game.PlaceCar (cars [0], 850);
-				for (int car = 1; car <= 3; car++) Game.PlaceCar (cars [car], car == slower ? 100 : 950);
+				Game.PlaceCar (Cars [0], 850);
+				for (int car = 1; car <= 3; car++) Game.PlaceCar (Cars [car], car == slower ? 100 : 950);
 				// the countdown runs out: the player (941), behind the others, is more than 600 ahead of it
 				while (!Game.Field<bool> ("waitForContinue")) Game.Do ("wait 0.25");
 				Game.Do ("wait 1");
-				if (slower == 1) Assert.Equal (100 + (int) (169 * 0.85f), Game.PathFrame (cars [1]), 1);
+				if (slower == 1) Assert.Equal (100 + (int) (169 * 0.85f), Game.PathFrame (Cars [1]), 1);
 				Assert.True (Game.Find ("Plane6" + (slower == 1 ? 5 : 4) + "/slow").GetComponent<Renderer> ().enabled);
-				float before = Game.PathFrame (cars [slower]);
+				float before = Game.PathFrame (Cars [slower]);
 				Game.Do ("tap \"Dugme veliko play\"", "wait 60"); // (a slow of the third car that stopped the player too goes on by itself)
-				Assert.InRange (Game.PathFrame (cars [slower]) - before, 126, 250); // slowed, at most 106
+				Assert.InRange (Game.PathFrame (Cars [slower]) - before, 126, 250); // slowed, at most 106
 			}
 		}
 
