@@ -130,7 +130,7 @@ public partial class Manager : MonoBehaviour {
 							GameObject.Find("Dugmici pozicija igraca").GetComponent<Animation>().Play("igracianim");
 							buyEnergy = false;
 							GameObject.Find("EnergyBar").transform.localScale = new Vector3(PlayerInfo.energy / 25f, 1, 1);
-							GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Transform>().GetComponent<Renderer>().material.mainTextureScale = new Vector2(PlayerInfo.energy / 25f, 1);
+							GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(PlayerInfo.energy / 25f, 1);
 							EnergyHolder.localScale = new Vector3(1, PlayerInfo.energy / 25f, 1);
 							GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
 							GameObject.Find("energyText").GetComponent<TextMesh>().text = PlayerInfo.energy + "/25";
@@ -586,7 +586,7 @@ public partial class Manager : MonoBehaviour {
 									ContinueButton.GetComponent<Animation>()["VelikoPlayDugme"].speed = 1;
 									ContinueButton.GetComponent<Animation>().Play("VelikoPlayDugme");
 									GameObject.Find("EnergyBar").transform.localScale = new Vector3(1, 1, 1);
-									GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Transform>().GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
+									GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
 									EnergyHolder.localScale = new Vector3(1, 1, 1);
 									PlayerInfo.energy = 25;
 									GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = "25/25";
@@ -891,7 +891,7 @@ public partial class Manager : MonoBehaviour {
 											GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
 										}
 										GameObject.Find("EnergyBar").transform.localScale = new Vector3(1, 1, 1);
-										GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Transform>().GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
+										GameObject.Find("EnergyBar").transform.GetChild(0).GetComponent<Renderer>().material.mainTextureScale = new Vector2(1, 1);
 										EnergyHolder.localScale = new Vector3(1, 1, 1);
 										PlayerInfo.energy = 25;
 										GameObject.Find("EnergyLeftText").GetComponent<TextMesh>().text = "25/25";
@@ -1655,7 +1655,7 @@ public partial class Manager : MonoBehaviour {
 												GameObject.Find("LevelText").GetComponent<TextMesh>().text = tekstovi[5] + ": " + PlayerInfo.level;
 												GameObject.Find("expText").GetComponent<TextMesh>().text = "Exp:" + PlayerInfo.expiriance + "/" + (PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50 + 200);
 												GameObject.Find("ExpBar").transform.localScale = new Vector3(PlayerInfo.expiriance / (PlayerInfo.level == 1 ? 50f : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50f + 200f), 1, 1);
-												GameObject.Find("barr").transform.GetComponent<Transform>().GetComponent<Renderer>().material.mainTextureScale = new Vector3(PlayerInfo.expiriance / (PlayerInfo.level == 1 ? 50f : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50f + 200f), 1);
+												GameObject.Find("barr").transform.GetComponent<Renderer>().material.mainTextureScale = new Vector3(PlayerInfo.expiriance / (PlayerInfo.level == 1 ? 50f : PlayerInfo.prevLevelExp + (PlayerInfo.level - 1) * 50f + 200f), 1);
 												StartCoroutine("MovePitanje");
 												questionsInAGame++;
 												if (pokusaj == 1)
