@@ -84,7 +84,7 @@ public partial class Manager : MonoBehaviour {
 		if (pokusaj == 0) {
 			tezina = tezina;
 		} else {
-			tezina += (float)(0.3f / ((float)pokusaj));
+			tezina += 0.3f / pokusaj;
 		}
 
 		tezina = Mathf.Clamp (tezina, 0f, 4.0f);
@@ -94,7 +94,7 @@ public partial class Manager : MonoBehaviour {
 		if (pokusaj == 0) {
 			moveBy = 0;
 		} else {
-			moveBy = (int)((250-(pokusaj>1?30*pokusaj:0))*( 0.7f+ (float)timerTextInt * 0.015000001f));
+			moveBy = (int)((250-(pokusaj>1?30*pokusaj:0))*( 0.7f+ timerTextInt * 0.015000001f));
 		}
 		if (speeed) {
 			dodatniTekst = "Fast";
@@ -167,7 +167,7 @@ public partial class Manager : MonoBehaviour {
 			cameraScriptRef.LookAtEnd();
 			AuticScript.whatmusic="SAmerikaTheme2";
 		}
-		StartCoroutine (player1.GetComponent<Animation> ().Play (whatAnimation, (float)moveBy, totalFrames, true,speeed,new Action<bool>((bool what)=>{wait=false;}),1));
+		StartCoroutine (player1.GetComponent<Animation> ().Play (whatAnimation, moveBy, totalFrames, true,speeed,(bool what)=>{wait=false;},1));
 			
 		ply1Add = moveBy;
 		if (!GameObject.Find ("partikli kraj").GetComponent<ParticleSystem> ().isPlaying) {
