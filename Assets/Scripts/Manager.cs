@@ -280,7 +280,7 @@ public partial class Manager : MonoBehaviour
         GamePlayTorba.GetComponent<Animation>().enabled = true;
         GamePlayTorba.GetComponent<Animation>().Play("torbaanimacija");
         GameObject.Find("Karakter telo").GetComponent<Animation>().Play("Karakter ceka igrace");
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("KarakterCekaIgrace").GetComponent<AudioSource>().Play();
         }
@@ -289,7 +289,7 @@ public partial class Manager : MonoBehaviour
         GameObject.Find("Player3Name").GetComponent<TextMesh>().text = imena[1];
         GameObject.Find("Player4Name").GetComponent<TextMesh>().text = imena[2];
         player1Maker.GetComponent<Animation>().Play("Igrac1 doso");
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("Igracprvi").GetComponent<AudioSource>().Play();
         }
@@ -297,7 +297,7 @@ public partial class Manager : MonoBehaviour
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f, 1.5f));
 
         string dolazak = "Igrac2 doso";
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("Igracdrugi").GetComponent<AudioSource>().Play();
         }
@@ -305,7 +305,7 @@ public partial class Manager : MonoBehaviour
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f, 1.5f));
 
         dolazak = "Igrac3 doso";
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("Igractreci").GetComponent<AudioSource>().Play();
         }
@@ -313,7 +313,7 @@ public partial class Manager : MonoBehaviour
         yield return new WaitForSeconds(UnityEngine.Random.Range(0.4f, 1.5f));
 
         dolazak = "Igrac4 doso";
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("Igraccetvrti").GetComponent<AudioSource>().Play();
         }
@@ -330,7 +330,7 @@ public partial class Manager : MonoBehaviour
             yield return null;
         }
         yield return new WaitForSeconds(.5f);
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("countDown").GetComponent<AudioSource>().Play();
         }
@@ -610,7 +610,7 @@ public partial class Manager : MonoBehaviour
     {
 
         coinspartikli.Emit(10);
-        if ((MenuScript.soundOn))
+        if (MenuScript.soundOn)
         {
             GameObject.Find("coinsZvuk").GetComponent<AudioSource>().Play();
         }
