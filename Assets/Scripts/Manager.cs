@@ -376,7 +376,7 @@ public partial class Manager : MonoBehaviour
         if (Wait2)
         {
             int niz1 = UnityEngine.Random.Range(0, 4);
-            string tttt = pitanje[niz1] + "A. " + pitanje[(niz1 + 1) % 4] + "   B. " + pitanje[(niz1 + 2) % 4] + "  C. " + pitanje[(niz1 + 3) % 4] + "  D. " + pitanje[5];
+            string tekstPitanja = pitanje[niz1] + "A. " + pitanje[(niz1 + 1) % 4] + "   B. " + pitanje[(niz1 + 2) % 4] + "  C. " + pitanje[(niz1 + 3) % 4] + "  D. " + pitanje[5];
 
             GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].normalizedTime = 0;
             GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].speed = 1;
