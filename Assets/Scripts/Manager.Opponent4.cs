@@ -108,7 +108,7 @@ public partial class Manager : MonoBehaviour
         {
             if (!UnityEngine.GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
             {
-                base.Invoke("funk4", UnityEngine.Random.Range(0f, 0.3f));
+                Invoke("funk4", UnityEngine.Random.Range(0f, 0.3f));
             }
             int vred;
             if (UnityEngine.Random.Range(0, 100) < 20)
@@ -161,7 +161,7 @@ public partial class Manager : MonoBehaviour
                 }
                 if ((!UnityEngine.PlayerPrefs.HasKey("FirstGame")))
                 {
-                    vred = ((int)((vred * 0.85f)));
+                    vred = (int)(vred * 0.85f);
                 }
             }
             if (slowDown)
@@ -171,7 +171,7 @@ public partial class Manager : MonoBehaviour
             }
             if (speed4)
             {
-                vred = ((int)((vred * 1.5f)));
+                vred = (int)(vred * 1.5f);
             }
             this.ply4Add = vred;
             if ((this.whatAnimation4 == "Animacija Putanje" && (((this.player4.GetComponent<Animation>()[this.whatAnimation4].normalizedTime * 2748f) + vred) > 2748f)))
@@ -179,7 +179,7 @@ public partial class Manager : MonoBehaviour
                 this.cameraScriptRef.LookAtEnd();
                 AuticScript.whatmusic = "SAmerikaTheme2";
             }
-            base.StartCoroutine(AnimationExtensions.Play(this.player4.GetComponent<Animation>(), this.whatAnimation4, vred, this.totalFrames4, true, speedLocal, delegate(bool what)
+            StartCoroutine(this.player4.GetComponent<Animation>().Play(this.whatAnimation4, vred, this.totalFrames4, true, speedLocal, delegate(bool what)
             {
                 wait = false;
             }, 4));
