@@ -234,8 +234,8 @@ public partial class Manager : MonoBehaviour
                 }
             }
             this.player4Mock.GetComponent<Animation>().Play();
-            UnityEngine.Debug.Log((((UnityEngine.Object)(this.player1Icon.GetComponent<Renderer>().material)).name + ("%%%%" + this.player1Icon.isPlaying)));
-            if ((!(((UnityEngine.Object)(this.player1Icon.GetComponent<Renderer>().material)).name == "stop ikona (Instance)") || !this.player1Icon.isPlaying))
+            Debug.Log(this.player1Icon.GetComponent<Renderer>().material.name + "%%%%" + this.player1Icon.isPlaying);
+            if (this.player1Icon.GetComponent<Renderer>().material.name != "stop ikona (Instance)" || !this.player1Icon.isPlaying)
             {
                 this.player1Icon.GetComponent<Renderer>().material = this.IkonaSlow;
                 this.player1Icon.GetComponent<Renderer>().enabled = true;
@@ -244,13 +244,13 @@ public partial class Manager : MonoBehaviour
             this.player2Maker.transform.FindChild("slow").GetComponent<Renderer>().enabled = true;
             this.player3Maker.transform.FindChild("slow").GetComponent<Renderer>().enabled = true;
             this.player1Maker.transform.FindChild("slow").GetComponent<Renderer>().enabled = true;
-            if ((!(((UnityEngine.Object)(this.player2Icon.GetComponent<Renderer>().material)).name == "stop ikona (Instance)") || !this.player2Icon.isPlaying))
+            if (this.player2Icon.GetComponent<Renderer>().material.name != "stop ikona (Instance)" || !this.player2Icon.isPlaying)
             {
                 this.player2Icon.GetComponent<Renderer>().material = this.IkonaSlow;
                 this.player2Icon.GetComponent<Renderer>().enabled = true;
                 this.player2Icon.Play();
             }
-            if ((!(((UnityEngine.Object)(this.player3Icon.GetComponent<Renderer>().material)).name == "stop ikona (Instance)") || !this.player3Icon.isPlaying))
+            if (this.player3Icon.GetComponent<Renderer>().material.name != "stop ikona (Instance)" || !this.player3Icon.isPlaying)
             {
                 this.player3Icon.GetComponent<Renderer>().material = this.IkonaSlow;
                 this.player3Icon.GetComponent<Renderer>().enabled = true;
