@@ -28,7 +28,7 @@ public partial class Manager : MonoBehaviour
             yield return null;
         }
         int helpneki = 0;
-        if (((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60)))
+        if ((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60))
         {
             if (PlayerInfo.level == 5)
             {
@@ -43,7 +43,7 @@ public partial class Manager : MonoBehaviour
                 helpneki = UnityEngine.Random.Range(0, 2);
             }
         }
-        else if (((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50)))
+        else if ((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50))
         {
             if (PlayerInfo.level == 5)
             {
@@ -75,8 +75,8 @@ public partial class Manager : MonoBehaviour
         }
         if (!stopped)
         {
-            if (((UnityEngine.Random.Range(0, 10) < 1 + ((PlayerInfo.level != 5) ? ((PlayerInfo.level != 10) ? 0 : 2) : 1))
-                    && (this.speedNumber4 < helpneki && this.questionsInAGame > 3)))
+            if (UnityEngine.Random.Range(0, 10) < 1 + ((PlayerInfo.level == 5) ? 1 : ((PlayerInfo.level == 10) ? 2 : 0))
+                    && this.speedNumber4 < helpneki && this.questionsInAGame > 3)
             {
                 this.speedNumber4++;
                 this.speed4 = true;
@@ -86,7 +86,7 @@ public partial class Manager : MonoBehaviour
                 this.player4Maker.transform.FindChild("speed").GetComponent<Renderer>().enabled = true;
                 for (int i = 0; i < this.player4Mock.childCount; i++)
                 {
-                    if ((this.player4Mock.GetChild(i).name == "speed"))
+                    if (this.player4Mock.GetChild(i).name == "speed")
                     {
                         this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                     }
@@ -117,7 +117,7 @@ public partial class Manager : MonoBehaviour
             }
             else
             {
-                if (((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60)))
+                if ((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60))
                 {
                     if (UnityEngine.Random.Range(0, 10) < 6)
                     {
@@ -127,39 +127,39 @@ public partial class Manager : MonoBehaviour
                     {
                         vred = UnityEngine.Random.Range(150, 230);
                     }
-                    if (((this.GetCurrentPoints(0) + 500f) < this.GetCurrentPoints(1)))
+                    if (this.GetCurrentPoints(0) + 500f < this.GetCurrentPoints(1))
                     {
                         vred /= 2;
                     }
                 }
-                else if (((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50)))
+                else if ((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50))
                 {
-                    if ((this.GetCurrentPoints(0) > this.GetCurrentPoints(2)))
+                    if (this.GetCurrentPoints(0) > this.GetCurrentPoints(2))
                     {
-                        vred = UnityEngine.Mathf.Clamp((this.moveBy + UnityEngine.Random.Range(-50, 80)), 170, 250);
-                        if ((this.pokusaj == 4))
+                        vred = Mathf.Clamp(this.moveBy + UnityEngine.Random.Range(-50, 80), 170, 250);
+                        if (this.pokusaj == 4)
                         {
-                            vred = UnityEngine.Mathf.Clamp((vred + 50), 180, 250);
+                            vred = Mathf.Clamp(vred + 50, 180, 250);
                         }
                     }
                     else
                     {
-                        vred = UnityEngine.Mathf.Clamp((this.moveBy + UnityEngine.Random.Range(-60, 60)), 170, 250);
+                        vred = Mathf.Clamp(this.moveBy + UnityEngine.Random.Range(-60, 60), 170, 250);
                     }
                 }
-                else if ((this.GetCurrentPoints(0) > this.GetCurrentPoints(2)))
+                else if (this.GetCurrentPoints(0) > this.GetCurrentPoints(2))
                 {
-                    vred = UnityEngine.Mathf.Clamp((this.moveBy + UnityEngine.Random.Range(-40, 140)), 170, 250);
-                    if ((this.pokusaj == 4))
+                    vred = Mathf.Clamp(this.moveBy + UnityEngine.Random.Range(-40, 140), 170, 250);
+                    if (this.pokusaj == 4)
                     {
-                        vred = UnityEngine.Mathf.Clamp((vred + 50), 180, 250);
+                        vred = Mathf.Clamp(vred + 50, 180, 250);
                     }
                 }
                 else
                 {
-                    vred = UnityEngine.Mathf.Clamp((this.moveBy + UnityEngine.Random.Range(-90, 100)), 170, 250);
+                    vred = Mathf.Clamp(this.moveBy + UnityEngine.Random.Range(-90, 100), 170, 250);
                 }
-                if ((!UnityEngine.PlayerPrefs.HasKey("FirstGame")))
+                if (!PlayerPrefs.HasKey("FirstGame"))
                 {
                     vred = (int)(vred * 0.85f);
                 }
@@ -174,7 +174,7 @@ public partial class Manager : MonoBehaviour
                 vred = (int)(vred * 1.5f);
             }
             this.ply4Add = vred;
-            if ((this.whatAnimation4 == "Animacija Putanje" && (((this.player4.GetComponent<Animation>()[this.whatAnimation4].normalizedTime * 2748f) + vred) > 2748f)))
+            if (this.whatAnimation4 == "Animacija Putanje" && (this.player4.GetComponent<Animation>()[this.whatAnimation4].normalizedTime * 2748f) + vred > 2748f)
             {
                 this.cameraScriptRef.LookAtEnd();
                 AuticScript.whatmusic = "SAmerikaTheme2";
@@ -198,11 +198,11 @@ public partial class Manager : MonoBehaviour
                             GetCurrentState() + " idle");
         }
         this.waitForOthers--;
-        while ((this.waitForOthers > 0))
+        while (this.waitForOthers > 0)
         {
             yield return null;
         }
-        while ((!this.waitForContinue))
+        while (!this.waitForContinue)
         {
             yield return null;
         }
@@ -214,8 +214,8 @@ public partial class Manager : MonoBehaviour
             player4Icon.GetComponent<Renderer>().enabled = false;
             player4Maker.transform.FindChild("speed").GetComponent<Renderer>().enabled = false;
         }
-        if (((this.whatAnimation == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje")
-                    && (this.slowPl4 && (int)(this.player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 300 && UnityEngine.Random.Range(0, 10) > 5)))
+        if (this.whatAnimation == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje"
+                    && this.slowPl4 && (int)(this.player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 300 && UnityEngine.Random.Range(0, 10) > 5)
         {
             this.slowee = true;
             this.skipSlow4 = true;
@@ -224,7 +224,7 @@ public partial class Manager : MonoBehaviour
             this.ply4Slow = true;
             for (int i = 0; i < this.player4Mock.childCount; i++)
             {
-                if ((this.player4Mock.GetChild(i).name == "slow"))
+                if (this.player4Mock.GetChild(i).name == "slow")
                 {
                     this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                 }
@@ -273,13 +273,13 @@ public partial class Manager : MonoBehaviour
                 UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
             }
         }
-        if (((this.whatAnimation == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje") && (this.stopPl4 && order[0] == 0 && ((int)(this.player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800) && UnityEngine.Random.Range(0, 10) > 3)))
+        if (this.whatAnimation == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje" && this.stopPl4 && order[0] == 0 && (int)(this.player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800 && UnityEngine.Random.Range(0, 10) > 3)
         {
             this.stopPl4 = false;
             this.ply4stop = true;
             for (int i = 0; i < this.player4Mock.childCount; i++)
             {
-                if ((this.player4Mock.GetChild(i).name == "stop"))
+                if (this.player4Mock.GetChild(i).name == "stop")
                 {
                     this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                 }
@@ -312,13 +312,13 @@ public partial class Manager : MonoBehaviour
                 UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
             }
         }
-        if ((this.whatAnimation2 == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje")
-                    && (this.stopPl4 && order[0] == 1 && ((int)(this.player2.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800) && UnityEngine.Random.Range(0, 10) > 3))
+        if (this.whatAnimation2 == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje"
+                    && this.stopPl4 && order[0] == 1 && (int)(this.player2.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800 && UnityEngine.Random.Range(0, 10) > 3)
         {
             this.stopee = true;
             for (int i = 0; i < this.player4Mock.childCount; i++)
             {
-                if ((this.player4Mock.GetChild(i).name == "stop"))
+                if (this.player4Mock.GetChild(i).name == "stop")
                 {
                     this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                 }
@@ -333,11 +333,11 @@ public partial class Manager : MonoBehaviour
             this.player2Icon.Play();
             this.player2Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
         }
-        if (((UnityEngine.Random.Range(0, 100) > 95 && this.questionsInAGame > 4) && order[0] != 3 && this.stopPl2))
+        if (UnityEngine.Random.Range(0, 100) > 95 && this.questionsInAGame > 4 && order[0] != 3 && this.stopPl2)
         {
             for (int i = 0; i < this.player4Mock.childCount; i++)
             {
-                if ((this.player4Mock.GetChild(i).name == "stop"))
+                if (this.player4Mock.GetChild(i).name == "stop")
                 {
                     this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                 }
@@ -347,7 +347,7 @@ public partial class Manager : MonoBehaviour
                 }
             }
             this.player4Mock.GetComponent<Animation>().Play();
-            if ((order[0] == 0))
+            if (order[0] == 0)
             {
                 this.stopPl4 = false;
                 this.ply4stop = true;
@@ -360,7 +360,7 @@ public partial class Manager : MonoBehaviour
                 this.player1Icon.Play();
                 this.player1Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
             }
-            if ((order[0] == 1))
+            if (order[0] == 1)
             {
                 this.player2Icon.GetComponent<Renderer>().material = this.IkonaStop;
                 this.player2Icon.GetComponent<Renderer>().enabled = true;
@@ -368,7 +368,7 @@ public partial class Manager : MonoBehaviour
                 this.stopee = true;
                 this.player2Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
             }
-            if ((order[0] == 2))
+            if (order[0] == 2)
             {
                 this.player3Icon.GetComponent<Renderer>().material = this.IkonaStop;
                 this.player3Icon.GetComponent<Renderer>().enabled = true;
@@ -376,7 +376,7 @@ public partial class Manager : MonoBehaviour
                 this.stopee = true;
                 this.player3Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
             }
-            if ((order[0] == 3))
+            if (order[0] == 3)
             {
                 this.player4Icon.GetComponent<Renderer>().material = this.IkonaStop;
                 this.player4Icon.GetComponent<Renderer>().enabled = true;
@@ -385,12 +385,12 @@ public partial class Manager : MonoBehaviour
                 this.player4Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
             }
         }
-        if (((this.whatAnimation4 == "Animacija Putanje" && this.whatAnimation3 == "Animacija Putanje") && (this.stopPl4 && order[0] == 2 && ((int)(this.player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800) && UnityEngine.Random.Range(0, 10) > 3)))
+        if (this.whatAnimation4 == "Animacija Putanje" && this.whatAnimation3 == "Animacija Putanje" && this.stopPl4 && order[0] == 2 && (int)(this.player3.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800 && UnityEngine.Random.Range(0, 10) > 3)
         {
             this.stopee = true;
             for (int i = 0; i < this.player4Mock.childCount; i++)
             {
-                if ((this.player4Mock.GetChild(i).name == "stop"))
+                if (this.player4Mock.GetChild(i).name == "stop")
                 {
                     this.player4Mock.GetChild(i).GetComponent<Renderer>().enabled = true;
                 }
