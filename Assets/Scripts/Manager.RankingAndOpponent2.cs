@@ -397,7 +397,7 @@ public partial class Manager : MonoBehaviour {
 					player2Mock.GetChild(i).GetComponent<Renderer>().enabled = false;
 			}
 			player2Mock.GetComponent<Animation>().Play();
-			if (@order [0] == 0) {
+			if (order [0] == 0) {
 				stopPl2 = false;
 				ply2stop = true;
 				player1Icon.GetComponent<Renderer>().material = IkonaStop;
@@ -409,21 +409,21 @@ public partial class Manager : MonoBehaviour {
 				player1Icon.Play();
 				player1Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
 			}
-			if (@order [0] == 1) {
+			if (order [0] == 1) {
 				player2Icon.GetComponent<Renderer>().material = IkonaStop;
 				player2Icon.GetComponent<Renderer>().enabled = true;
 				stopee = true;
 				player2Icon.Play();
 				player2Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
 			}
-			if (@order [0] == 2) {
+			if (order [0] == 2) {
 				player3Icon.GetComponent<Renderer>().material = IkonaStop;
 				player3Icon.GetComponent<Renderer>().enabled = true;
 				player3Icon.Play();
 				stopee = true;
 				player3Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
 			}
-			if (@order [0] == 3) {
+			if (order [0] == 3) {
 				player4Icon.GetComponent<Renderer>().material = IkonaStop;
 				player4Icon.GetComponent<Renderer>().enabled = true;
 				player4Icon.Play();
