@@ -106,7 +106,7 @@ public partial class Manager : MonoBehaviour
         }
         else
         {
-            if (!UnityEngine.GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
+            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
             {
                 Invoke("funk4", UnityEngine.Random.Range(0f, 0.3f));
             }
@@ -191,7 +191,7 @@ public partial class Manager : MonoBehaviour
         this.slowee = this.stopee = false;
         this.sloweeBot = false;
         this.slowee2 = false;
-        if (!UnityEngine.GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
+        if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
         {
             this.player4.transform.GetChild(0).GetChild(0).GetChild(0)
             .GetComponent<Animation>().Play(this.player4.transform.GetChild(0).GetComponent<AuticScript>().
@@ -261,16 +261,16 @@ public partial class Manager : MonoBehaviour
             {
                 this.FirstSlow = false;
                 this.stopTutorialSlow = true;
-                UnityEngine.GameObject.Find("Tutorial strelica").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial text").transform.parent.localPosition = new UnityEngine.Vector3(0f, -1.7f, 6.92f);
-                UnityEngine.GameObject.Find("Tutorial strelica2").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial strelica3").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial strelica4").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("tutorialplayTekst").GetComponent<TextMesh>().text = this.tutorijali[4];
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = 1f;
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 0f;
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                GameObject.Find("Tutorial strelica").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial text").transform.parent.localPosition = new Vector3(0f, -1.7f, 6.92f);
+                GameObject.Find("Tutorial strelica2").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial strelica3").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial strelica4").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("tutorialplayTekst").GetComponent<TextMesh>().text = this.tutorijali[4];
+                GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = 1f;
+                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 0f;
+                GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
             }
         }
         if (this.whatAnimation == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje" && this.stopPl4 && order[0] == 0 && (int)(this.player1.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) > (int)(this.player4.GetComponent<Animation>()["Animacija Putanje"].normalizedTime * 2748f) + 800 && UnityEngine.Random.Range(0, 10) > 3)
@@ -290,26 +290,26 @@ public partial class Manager : MonoBehaviour
             }
             this.player4Mock.GetComponent<Animation>().Play();
             this.player1Icon.GetComponent<Renderer>().material = this.IkonaStop;
-            UnityEngine.GameObject.Find("Loading").GetComponent<Animation>().Stop();
-            UnityEngine.GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].normalizedTime = 0f;
-            UnityEngine.GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].speed = 1f;
-            UnityEngine.GameObject.Find("Loading").GetComponent<Animation>().Play("Loading start 1");
+            GameObject.Find("Loading").GetComponent<Animation>().Stop();
+            GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].normalizedTime = 0f;
+            GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].speed = 1f;
+            GameObject.Find("Loading").GetComponent<Animation>().Play("Loading start 1");
             this.player1Icon.GetComponent<Renderer>().enabled = true;
             this.player1Icon.Play();
             if (this.FirstSlow)
             {
                 this.FirstSlow = false;
                 this.stopTutorialSlow = true;
-                UnityEngine.GameObject.Find("Tutorial strelica").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial text").transform.parent.localPosition = new UnityEngine.Vector3(0f, -1.7f, 6.92f);
-                UnityEngine.GameObject.Find("Tutorial strelica2").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial strelica3").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("Tutorial strelica4").GetComponent<Renderer>().enabled = false;
-                UnityEngine.GameObject.Find("tutorialplayTekst").GetComponent<TextMesh>().text = this.tutorijali[4];
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = 1f;
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 0f;
-                UnityEngine.GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
+                GameObject.Find("Tutorial strelica").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial text").transform.parent.localPosition = new Vector3(0f, -1.7f, 6.92f);
+                GameObject.Find("Tutorial strelica2").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial strelica3").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("Tutorial strelica4").GetComponent<Renderer>().enabled = false;
+                GameObject.Find("tutorialplayTekst").GetComponent<TextMesh>().text = this.tutorijali[4];
+                GameObject.Find("Tutorial text").GetComponent<Animation>().Stop();
+                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].speed = 1f;
+                GameObject.Find("Tutorial text").GetComponent<Animation>()["Tutorial pojavljuje"].normalizedTime = 0f;
+                GameObject.Find("Tutorial text").GetComponent<Animation>().Play("Tutorial pojavljuje");
             }
         }
         if (this.whatAnimation2 == "Animacija Putanje" && this.whatAnimation4 == "Animacija Putanje"
@@ -352,10 +352,10 @@ public partial class Manager : MonoBehaviour
                 this.stopPl4 = false;
                 this.ply4stop = true;
                 this.player1Icon.GetComponent<Renderer>().material = this.IkonaStop;
-                UnityEngine.GameObject.Find("Loading").GetComponent<Animation>().Stop();
-                UnityEngine.GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].normalizedTime = 0f;
-                UnityEngine.GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].speed = 1f;
-                UnityEngine.GameObject.Find("Loading").GetComponent<Animation>().Play("Loading start 1");
+                GameObject.Find("Loading").GetComponent<Animation>().Stop();
+                GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].normalizedTime = 0f;
+                GameObject.Find("Loading").GetComponent<Animation>()["Loading start 1"].speed = 1f;
+                GameObject.Find("Loading").GetComponent<Animation>().Play("Loading start 1");
                 this.player1Icon.GetComponent<Renderer>().enabled = true;
                 this.player1Icon.Play();
                 this.player1Maker.transform.FindChild("stop").GetComponent<Renderer>().enabled = true;
