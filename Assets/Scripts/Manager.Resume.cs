@@ -20,7 +20,7 @@ public partial class Manager : MonoBehaviour
             while (wait)
                 yield return null;
             if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
-                player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " idle"));
+                player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " idle");
             waitForOthers--;
         }
         else
@@ -34,7 +34,7 @@ public partial class Manager : MonoBehaviour
             while (wait)
                 yield return null;
             if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
-                player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " idle"));
+                player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " idle");
             waitForOthers--;
         }
         if (speed2)
@@ -61,7 +61,7 @@ public partial class Manager : MonoBehaviour
             }, 3));
             while (wait)
                 yield return null;
-            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle"));
+            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle");
             waitForOthers--;
         }
         else
@@ -74,7 +74,7 @@ public partial class Manager : MonoBehaviour
             }, 3));
             while (wait)
                 yield return null;
-            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle"));
+            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle");
 
             waitForOthers--;
         }
@@ -101,7 +101,7 @@ public partial class Manager : MonoBehaviour
             }, 4));
             while (wait)
                 yield return null;
-            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle"));
+            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle");
             waitForOthers--;
         }
         else
@@ -114,7 +114,7 @@ public partial class Manager : MonoBehaviour
             }, 4));
             while (wait)
                 yield return null;
-            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle"));
+            if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle");
 
             waitForOthers--;
         }
@@ -151,7 +151,7 @@ public partial class Manager : MonoBehaviour
 
         waitForOthers--;
 
-        if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player1.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play((player1.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle"));
+        if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying) player1.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player1.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState()+" idle");
 
         counterUnload++;
         if (GameObject.Find("Karakter telo").GetComponent<Animation>().IsPlaying("Bacio turbo"))
