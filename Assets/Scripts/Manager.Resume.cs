@@ -321,7 +321,7 @@ public partial class Manager : MonoBehaviour
             }
 
 
-            base.StopCoroutine("setPitanje");
+            StopCoroutine("setPitanje");
             StartCoroutine("setPitanje");
             playAll = true;
             waitForContinue = false;
