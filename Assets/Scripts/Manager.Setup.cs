@@ -247,11 +247,11 @@ public partial class Manager : MonoBehaviour {
             if(MenuScript.musicOn == false) {
                 GameObject.Find("quizMusic").GetComponent<AudioSource>().Stop();
                 GameObject.Find("Dugme muzika").GetComponent<MeshFilter>().mesh = GameObject.Find("Dugme muzika ne").GetComponent<MeshFilter>().mesh;
-                StartCoroutine(AnimationExtensions.PlayTimescale(GameObject.Find("Meni gramfon").GetComponent<Animation>(),"Gramofon zvuk",false,(bool a) => {
+                StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon zvuk",false,(bool a) => {
 
                 }));
             } else {
-                StartCoroutine(AnimationExtensions.PlayTimescale(GameObject.Find("Meni gramfon").GetComponent<Animation>(),"Gramofon muzika",false,(bool a) => {
+                StartCoroutine(GameObject.Find("Meni gramfon").GetComponent<Animation>().PlayTimescale("Gramofon muzika",false,(bool a) => {
 
                 }));
             }
