@@ -159,16 +159,16 @@ public partial class Manager : MonoBehaviour
 		this.player4.GetComponent<Animation>().Play ("Animacija Putanje");
 		this.player4.GetComponent<Animation>().Stop ();
 		bool wait;
-		this.StartCoroutine (AnimationExtensions.Play (this.player1.GetComponent<Animation>(), "Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
+		this.StartCoroutine (this.player1.GetComponent<Animation>().Play ("Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
 			wait = false;
 		}, 1));
-		this.StartCoroutine (AnimationExtensions.Play (this.player2.GetComponent<Animation>(), "Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
+		this.StartCoroutine (this.player2.GetComponent<Animation>().Play ("Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
 			wait = false;
 		}, 1));
-		this.StartCoroutine (AnimationExtensions.Play (this.player3.GetComponent<Animation>(), "Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
+		this.StartCoroutine (this.player3.GetComponent<Animation>().Play ("Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
 			wait = false;
 		}, 1));
-		this.StartCoroutine (AnimationExtensions.Play (this.player4.GetComponent<Animation>(), "Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
+		this.StartCoroutine (this.player4.GetComponent<Animation>().Play ("Animacija Putanje", 0.00f, 2748.00f, true, false, delegate(bool what) {
 			wait = false;
 		}, 1));
 		this.player1.transform.GetChild (0).GetChild (0).GetChild (0).GetComponent<Animation>().Play ();
