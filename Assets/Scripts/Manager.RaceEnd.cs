@@ -25,11 +25,11 @@ public partial class Manager : MonoBehaviour
 		this.kraj2 = true;
 		GameObject.Find ("KRAJ kartica").GetComponent<Animation>().Play ("KRAJ");
 		MenuScript.namesList = this.GetComponent<XMLParser> ().retunrNamesTexts ();
-		MenuScript.levelList [0] = (PlayerInfo.level + 2).ToString () + string.Empty;
-		MenuScript.levelList [1] = (PlayerInfo.level + 1).ToString () + string.Empty;
-		MenuScript.levelList [2] = (PlayerInfo.level + 1).ToString () + string.Empty;
-		MenuScript.levelList [3] = (PlayerInfo.level + 0).ToString () + string.Empty;
-		MenuScript.levelList [4] = (Mathf.Clamp (PlayerInfo.level - 1, 0, 50000)).ToString () + string.Empty;
+		MenuScript.levelList [0] = (PlayerInfo.level + 2).ToString ();
+		MenuScript.levelList [1] = (PlayerInfo.level + 1).ToString ();
+		MenuScript.levelList [2] = (PlayerInfo.level + 1).ToString ();
+		MenuScript.levelList [3] = (PlayerInfo.level + 0).ToString ();
+		MenuScript.levelList [4] = Mathf.Clamp (PlayerInfo.level - 1, 0, 50000).ToString ();
 		GameObject.Find ("P12").transform.FindChild ("level").GetComponent<TextMesh> ().text = "[" + PlayerInfo.level + "]";
 		GameObject.Find ("P12").transform.FindChild ("name").GetComponent<TextMesh> ().text = MenuScript.namesList [0];
 		GameObject.Find ("P12").transform.FindChild ("Poz").GetComponent<TextMesh> ().text = (MenuScript.pozicija - 3) + ".";
