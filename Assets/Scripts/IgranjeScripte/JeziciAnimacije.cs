@@ -123,8 +123,8 @@ public class JeziciAnimacije : MonoBehaviour {
 		yield return www; 
 		// check for errors
 		if (string.IsNullOrEmpty(www.error)) {
-			string timeTekst = (www.text);
-			string[] fDate = (timeTekst.Split('/'));
+			string timeTekst = www.text;
+			string[] fDate = timeTekst.Split('/');
 			day = int.Parse(fDate[0]);
 			month = int.Parse(fDate[1]);
 			year = int.Parse(fDate[2]);
@@ -340,7 +340,7 @@ public class JeziciAnimacije : MonoBehaviour {
 						}
 						izabraniJezik = canjedno;
 						
-						int offset = (int)((100 - GameObject.Find(canjedno).GetComponent<Animation>()["JezikPrvi"].normalizedTime*200f));
+						int offset = (int)(100 - GameObject.Find(canjedno).GetComponent<Animation>()["JezikPrvi"].normalizedTime*200f);
 						
 						StartCoroutine(transform.FindChild("_zh").GetComponent<Animation>().Play("JezikPrvi",offset, 200, false));
 						StartCoroutine(transform.FindChild("_swe").GetComponent<Animation>().Play("JezikPrvi",offset, 200, false));
@@ -442,7 +442,7 @@ public class JeziciAnimacije : MonoBehaviour {
 				}
 				izabraniJezik = canjedno;
 				
-				int offset = (int)((100 - GameObject.Find(canjedno).GetComponent<Animation>()["JezikPrvi"].normalizedTime*200f));
+				int offset = (int)(100 - GameObject.Find(canjedno).GetComponent<Animation>()["JezikPrvi"].normalizedTime*200f);
 				
 				StartCoroutine(transform.FindChild("_zh").GetComponent<Animation>().Play("JezikPrvi",offset, 200, false));
 				StartCoroutine(transform.FindChild("_swe").GetComponent<Animation>().Play("JezikPrvi",offset, 200, false));
