@@ -26,7 +26,7 @@ public class KolcaScript : MonoBehaviour {
 		{
 			autoParent.cikica.SetActive (true);
 			autoParent.brodic.SetActive (false);
-			Invoke("funk",Random.Range(0f,0.3f));
+			Invoke("PlayKolaMove",Random.Range(0f,0.3f));
 		}
 		if (autoParent.GetCurrentState () == "Brodic") {
 			autoParent.cikica.SetActive (false);
@@ -42,7 +42,7 @@ public class KolcaScript : MonoBehaviour {
 
 
 	}
-	void funk()
+	void PlayKolaMove()
 	{
 		transform.GetComponent<Animation> ().Play ("Kola Move");
 	}
