@@ -12,7 +12,7 @@ using Xunit;
 
 namespace BibleQuizTests {
 
-	// Jobs 1-6: the Intro scene (language carousel, server time, deleteall) and the Menu scene
+	// The Intro scene (language carousel, server time, deleteall) and the Menu scene
 	// (Facebook, the way to the race, the animation events).
 	public class IntroMenuTests {
 
@@ -42,7 +42,6 @@ namespace BibleQuizTests {
 			return "string\tIzabraniJezik\t" + code + "\n";
 		}
 
-		// Job 1
 		[Fact]
 		public void ArrowsTurnTheCarouselPlaySavesTheCentredLanguageAndTheIntroOpensTheMenu () {
 			Game.Start ("Intro");
@@ -62,7 +61,7 @@ namespace BibleQuizTests {
 			Assert.NotNull (Game.Find ("Intro"));
 		}
 
-		// Job 1: a short hold is a tap; a hold past 0.7 s scrolls and, on release, lines up on the
+		// A short hold is a tap; a hold past 0.7 s scrolls and, on release, lines up on the
 		// nearest flag exactly enough for play to pick it, either way; a drag on ScrollZone likewise.
 		[Fact]
 		public void AHoldOrADragScrollsAndLinesUpOnAFlagThatPlayThenSaves () {
@@ -86,7 +85,7 @@ namespace BibleQuizTests {
 			Assert.Equal (now, PlayerPrefs.GetString ("IzabraniJezik"));
 		}
 
-		// Job 1: the saved language is where the carousel stands at the next start, and the race
+		// The saved language is where the carousel stands at the next start, and the race
 		// reads that language's data file, English where it has none.
 		[Fact]
 		public void TheSavedLanguageCentresTheCarouselAndPicksTheRacesDataFile () {
@@ -114,7 +113,6 @@ namespace BibleQuizTests {
 			Assert.Contains (Game.Manager.pitanje [1], en.SelectNodes ("//question/text").Cast<XmlNode> ().Select (n => n.InnerText));
 		}
 
-		// Job 2
 		[Fact]
 		public void AtStartTheTimeComesFromTheTimeServer () {
 			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", Game.StartTimeServer (), () => {
@@ -126,7 +124,7 @@ namespace BibleQuizTests {
 			Assert.InRange ((DateTime.Now - JeziciAnimacije.currentDate).TotalMinutes, 0, 2);
 		}
 
-		// Job 2: no server answers -> the no-net flag, no time.
+		// No server answers -> the no-net flag, no time.
 		[Fact]
 		public void WithoutTheTimeServerCantFindConnectionIsSet () {
 			Game.WithEnv ("BIBLEQUIZ_WWW_HOST", "127.0.0.1:1", () => {
@@ -139,7 +137,6 @@ namespace BibleQuizTests {
 			Assert.Equal (new DateTime (), JeziciAnimacije.currentDate);
 		}
 
-		// Job 3
 		[Fact]
 		public void HoldingDeleteAllWipesThePlayerPrefs () {
 			Game.Start ("Intro", f => File.WriteAllText (f, "int\tcoins\t500\n" + SavedLanguage ("_de")));
@@ -151,7 +148,6 @@ namespace BibleQuizTests {
 			Assert.False (PlayerPrefs.HasKey ("music"));
 		}
 
-		// Job 4
 		[Fact]
 		public void OnTheMenuFacebookSignsInShowingTheNameAndASecondPressSignsOut () {
 			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Ana", () => {
@@ -169,7 +165,7 @@ namespace BibleQuizTests {
 			});
 		}
 
-		// Job 4: no user signs in (cancelled).
+		// No user signs in (cancelled).
 		[Fact]
 		public void WithNoFacebookUserTheNoInternetNoticePlaysAndAprvoeNoNetIsSet () {
 			Game.WithEnv ("BIBLEQUIZ_FB_USER", null, () => {
@@ -183,7 +179,6 @@ namespace BibleQuizTests {
 			Assert.False (PlayerPrefs.HasKey ("name"));
 		}
 
-		// Job 5
 		[Fact]
 		public void FromTheMenuThePlayButtonLoadsTheRaceAndItStarts () {
 			Game.Start ("Menu");
@@ -203,7 +198,6 @@ namespace BibleQuizTests {
 			Assert.Equal (Game.Manager.pitanje [2], Game.Text ("Main Camera/Odgovor/Odgovor " + Game.RightAnswer () + "/odgovor/pitanje"));
 		}
 
-		// Job 6
 		[Fact]
 		public void TheMenusAnimationEventsPlayTheirClipsSoundsAndPlaces () {
 			Game.Start ("Menu");
@@ -225,7 +219,7 @@ namespace BibleQuizTests {
 			Assert.True (Game.Anim ("Loading").IsPlaying ("Loading"));
 		}
 
-		// Job 6: the options sound comes again every 3 s and stopHm ends it.
+		// The options sound comes again every 3 s and stopHm ends it.
 		[Fact]
 		public void TheOptionsSoundRepeatsEveryThreeSecondsUntilStopHm () {
 			Game.Start ("Menu");
@@ -242,7 +236,7 @@ namespace BibleQuizTests {
 			}
 		}
 
-		// Job 6: sound off is silent; a clip running backwards (closing) keeps the panel shut, no idle,
+		// Sound off is silent; a clip running backwards (closing) keeps the panel shut, no idle,
 		// no loading loop.
 		[Fact]
 		public void TheEventsStayQuietOrShutWhenTheSoundIsOffOrTheirClipRunsBackwards () {

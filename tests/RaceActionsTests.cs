@@ -5,7 +5,7 @@ using Xunit;
 
 namespace BibleQuizTests {
 
-	// Jobs 10-14 and 23 in the Play scene: helps, traps, shortcuts, the casino, pickups, the camera.
+	// In the Play scene: helps, traps, shortcuts, the casino, pickups, the camera.
 	public class RaceActionsTests {
 
 		static readonly string[] Carriers = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BibleQuizTests {
 
-	// Jobs 7, 8, 9, 15 and 17: a race from its start to its finish, as the start plays it.
+	// A race from its start to its finish, as the start plays it.
 	public class RaceTests {
 
 		static readonly string[] Cars = { "Nosi animaciju Putanje", "Nosi animaciju Putanje2", "Nosi animaciju Putanje3", "Nosi animaciju Putanje4" };

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BibleQuizTests {
 
-	// Jobs 16, 18-22 and 24: pause and profile, the shop and the store's packs, Facebook in the race,
+	// Pause and profile, the shop and the store's packs, Facebook in the race,
 	// leaving the app and coming back, the ad icon, and the small scripts (HUDFPS, particles, KolcaScript).
 	public class ShopAndMoreTests {
 
@@ -35,7 +35,6 @@ namespace BibleQuizTests {
 			return false;
 		}
 
-		// Job 16
 		[Fact]
 		public void PauseOpensTheProfileAndTheSoundSettingsAreReadBackAtTheNextStart () {
 			BetweenQuestions (() => PlayerPrefs.SetInt ("stops", 3));
@@ -77,7 +76,7 @@ namespace BibleQuizTests {
 			Assert.False (MenuScript.soundOn);
 		}
 
-		// Job 16: quit saves and schedules; main asks, No goes back, Yes ends the race.
+		// Quit saves and schedules; main asks, No goes back, Yes ends the race.
 		[Fact]
 		public void QuitSchedulesTheNotificationsAndMainEndsTheRaceOnlyAfterYes () {
 			BetweenQuestions (() => {
@@ -103,7 +102,6 @@ namespace BibleQuizTests {
 			Assert.True (Game.Anim ("Intro").IsPlaying ("Vraca se u meni"));
 		}
 
-		// Job 18
 		[Fact]
 		public void TheShopSellsEachItemForItsCoinsShowsAndSavesIt () {
 			BetweenQuestions (() => PlayerPrefs.SetInt ("coins", 300));
@@ -137,7 +135,7 @@ namespace BibleQuizTests {
 			Assert.True (Playing ("Inapp kolca", "Inapp Dolazi", -1));
 		}
 
-		// Job 18: energy fills to 25 at 2 coins a point; too few coins buys nothing and shows the coin packs.
+		// Energy fills to 25 at 2 coins a point; too few coins buys nothing and shows the coin packs.
 		[Fact]
 		public void ShopEnergyCostsTwoCoinsAPointAndTooFewCoinsShowTheCoinPacks () {
 			BetweenQuestions (() => {
@@ -166,7 +164,6 @@ namespace BibleQuizTests {
 			Assert.True (Playing ("Inapp kolca", "Inapp Dolazi", -1));
 		}
 
-		// Job 19
 		[Fact]
 		public void EachPackTheStoreNamesIsCreditedAndSaved () {
 			Game.Start ("Play", f => PlayerPrefs.SetInt ("Tutorial", 1));
@@ -198,7 +195,7 @@ namespace BibleQuizTests {
 			Assert.Equal ("1,99", MenuScript.coinsValues [1]);
 		}
 
-		// Job 19: a pack bought in the shop arrives only when the store pays (here: the test's own store).
+		// A pack bought in the shop arrives only when the store pays (here: the test's own store).
 		[Fact]
 		public void AShopPackIsCreditedOnlyWhenTheStorePays () {
 			BetweenQuestions ();
@@ -220,7 +217,6 @@ namespace BibleQuizTests {
 			Game.Do ("tap " + Game.AnswerButton (Game.RightAnswer ()));
 		}
 
-		// Job 20
 		[Fact]
 		public void AHardCityQuestionOffersTheShareAndSharingSignsInAndGivesTwoTokens () {
 			AnswerAt (2.8f, "_city");
@@ -246,7 +242,7 @@ namespace BibleQuizTests {
 			public System.Collections.Generic.IDictionary<string, object> ResultDictionary { get { return null; } }
 		}
 
-		// Job 20: only a hard "_city"/"_language" question is offered; "dontShare" closes it for nothing.
+		// Only a hard "_city"/"_language" question is offered; "dontShare" closes it for nothing.
 		[Fact]
 		public void OnlyAHardCityOrLanguageQuestionIsOfferedAndDontShareClosesIt () {
 			AnswerAt (1f, "_city");
@@ -261,7 +257,7 @@ namespace BibleQuizTests {
 			Assert.True (PlaysWithin (10, "Dugme veliko play", "VelikoPlayDugme", 1)); // the round goes on
 		}
 
-		// Job 20: the end card's "Dugme face" (signed in at the menu) and the sign-in callbacks.
+		// The end card's "Dugme face" (signed in at the menu) and the sign-in callbacks.
 		[Fact]
 		public void TheEndCardSharesTheScoreAndTheCallbacksSaveTheName () {
 			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => {
@@ -286,7 +282,6 @@ namespace BibleQuizTests {
 			Assert.True (MenuScript.loggedIn);
 		}
 
-		// Job 21
 		[Fact]
 		public void LeavingSavesAndSchedulesAndComingBackEndsTheQuestionAndRefillsByTheMinutesAway () {
 			Game.Start ("Play", f => {
@@ -318,7 +313,7 @@ namespace BibleQuizTests {
 			Assert.InRange ((DateTime.Now - JeziciAnimacije.currentDate).TotalMinutes, -1, 2);
 		}
 
-		// Job 21: however long away, energy comes back to 25 at most; without the server nothing comes.
+		// However long away, energy comes back to 25 at most; without the server nothing comes.
 		[Fact]
 		public void ComingBackRefillsAtMostTo25AndNothingWithoutTheTimeServer () {
 			Game.Start ("Play", f => PlayerPrefs.SetInt ("Tutorial", 1));
@@ -331,7 +326,7 @@ namespace BibleQuizTests {
 			Assert.Equal (25, PlayerInfo.energy);
 		}
 
-		// Job 22: the icon comes, and once out (its clip's event d2) a tap opens its link and hides it.
+		// The icon comes, and once out (its clip's event d2) a tap opens its link and hides it.
 		[Fact]
 		public void TheAdIconOpensItsLinkOnlyOnceOutAndPlayHidesIt () {
 			BetweenQuestions ();
@@ -348,7 +343,6 @@ namespace BibleQuizTests {
 			Assert.True (Playing ("IKONA", "ikona animacija izlazi u igri", -1));
 		}
 
-		// Job 24
 		[Fact]
 		public void TheFpsCounterParticlesAtTimeScaleZeroAndTheVehicleMeshes () {
 			Game.Start ("Play", f => PlayerPrefs.SetInt ("Tutorial", 1));
