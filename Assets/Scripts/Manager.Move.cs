@@ -81,9 +81,7 @@ public partial class Manager : MonoBehaviour {
 	
 		yield return new WaitForSeconds (UnityEngine.Random.Range (1, 3));
 		playAll = false;
-		if (pokusaj == 0) {
-			tezina = tezina;
-		} else {
+		if (pokusaj != 0) {
 			tezina += 0.3f / pokusaj;
 		}
 
