@@ -169,7 +169,7 @@ public partial class Manager : MonoBehaviour {
 			
 		ply1Add = moveBy;
 		if (!GameObject.Find ("partikli kraj").GetComponent<ParticleSystem> ().isPlaying) {
-			Invoke ("funk1", UnityEngine.Random.Range (0f, 0.3f));
+			Invoke ("PlayMove1", UnityEngine.Random.Range (0f, 0.3f));
 		}
 		shareQuestion = false;
 		if (!postOnce && pokusaj == 1 && tezina > 2.5f) {

@@ -68,7 +68,7 @@ public partial class Manager : MonoBehaviour
         else
         {
             if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
-                Invoke("funk3", Random.Range(0f, 0.3f));
+                Invoke("PlayMove3", Random.Range(0f, 0.3f));
             int vred;
             if (Random.Range(0, 100) < 20)
             {

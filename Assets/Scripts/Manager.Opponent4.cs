@@ -108,7 +108,7 @@ public partial class Manager : MonoBehaviour
         {
             if (!GameObject.Find("partikli kraj").GetComponent<ParticleSystem>().isPlaying)
             {
-                Invoke("funk4", UnityEngine.Random.Range(0f, 0.3f));
+                Invoke("PlayMove4", UnityEngine.Random.Range(0f, 0.3f));
             }
             int vred;
             if (UnityEngine.Random.Range(0, 100) < 20)

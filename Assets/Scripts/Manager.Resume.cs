@@ -388,7 +388,7 @@ public partial class Manager : MonoBehaviour
 
 
 
-    void clearAdIconState()
+    void ClearAdIconState()
     {
         playingAdds = false;
         hiding = false;
@@ -401,7 +401,7 @@ public partial class Manager : MonoBehaviour
     void stopZezancija()
     {
        
-        Invoke("clearAdIconState", 0.6f);
+        Invoke("ClearAdIconState", 0.6f);
         hiding = true;
         GameObject.Find("IKONA").GetComponent<Animation>().Stop();
         GameObject.Find("IKONA").GetComponent<Animation>()["ikona animacija izlazi u igri"].speed = -1;

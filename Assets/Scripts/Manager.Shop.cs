@@ -89,7 +89,7 @@ public partial class Manager : MonoBehaviour
 
     }
 
-    private void antT()
+    private void CloseSmallBuy()
     {
         GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy 1"].speed = -1;
         GameObject.Find("Plane 1").GetComponent<Animation>()["SmallBuy 1"].normalizedTime = 1;

@@ -93,7 +93,7 @@ public partial class Manager : MonoBehaviour {
 					if (pressed.name == "buy energy2")
 					{
 						GameObject.Find("fillEnergyHolder2").GetComponent<Animation>().Play();
-						Invoke("antT", .5f);
+						Invoke("CloseSmallBuy", .5f);
 						buySmall = false;
 						if (PlayerInfo.coins >= 2)
 						{

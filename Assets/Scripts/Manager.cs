@@ -253,19 +253,19 @@ public partial class Manager : MonoBehaviour
         Invoke("OpenSocialLink", 1);
     }
 
-    void funk1()
+    void PlayMove1()
     {
         player1.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player1.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move");
     }
-    void funk2()
+    void PlayMove2()
     {
         player2.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player2.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move");
     }
-    void funk3()
+    void PlayMove3()
     {
         player3.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player3.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move");
     }
-    void funk4()
+    void PlayMove4()
     {
         player4.transform.GetChild(0).GetChild(0).GetChild(0).GetComponent<Animation>().Play(player4.transform.GetChild(0).GetComponent<AuticScript>().GetCurrentState() + " Move");
     }
