@@ -106,7 +106,7 @@ namespace BibleQuizTests {
 
 		// The race's difficulty value (0-59, drawn when the race loads), which picks the opponents' rule.
 		public static void Difficulty (int value) {
-			typeof (Manager).GetField ("vrednostNeka", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Manager, value);
+			typeof (Manager).GetField ("raceDifficulty", BindingFlags.NonPublic | BindingFlags.Instance).SetValue (Manager, value);
 		}
 
 		// Puts a car at a frame of the race's path before the race's first frame (so that no trigger

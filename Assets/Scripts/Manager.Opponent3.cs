@@ -27,11 +27,11 @@ public partial class Manager : MonoBehaviour
         }
         int helpneki = 0;
 
-        if ((vrednostNeka >= 20 && vrednostNeka < 30) || (vrednostNeka >= 40 && vrednostNeka < 50))
+        if ((raceDifficulty >= 20 && raceDifficulty < 30) || (raceDifficulty >= 40 && raceDifficulty < 50))
         {
             helpneki = Random.Range(0, 2 + ((PlayerInfo.level == 5) ? 1 : ((PlayerInfo.level == 10) ? 2 : 0)));
         }
-        else if ((vrednostNeka >= 0 && vrednostNeka < 10) || (vrednostNeka >= 50 && vrednostNeka < 60))
+        else if ((raceDifficulty >= 0 && raceDifficulty < 10) || (raceDifficulty >= 50 && raceDifficulty < 60))
         {
             helpneki = Random.Range(0, 2 + ((PlayerInfo.level == 5) ? 1 : ((PlayerInfo.level == 10) ? 2 : 0)));
         }
@@ -76,7 +76,7 @@ public partial class Manager : MonoBehaviour
             }
             else
             {
-                if ((vrednostNeka >= 20 && vrednostNeka < 30) || (vrednostNeka >= 40 && vrednostNeka < 50))
+                if ((raceDifficulty >= 20 && raceDifficulty < 30) || (raceDifficulty >= 40 && raceDifficulty < 50))
                 {
                     if (Random.Range(0, 10) < 6)
                     {
@@ -91,7 +91,7 @@ public partial class Manager : MonoBehaviour
                         vred /= 2;
                     }
                 }
-                else if ((vrednostNeka >= 0 && vrednostNeka < 10) || (vrednostNeka >= 50 && vrednostNeka < 60))
+                else if ((raceDifficulty >= 0 && raceDifficulty < 10) || (raceDifficulty >= 50 && raceDifficulty < 60))
                 {
                     if (GetCurrentPoints(0) > GetCurrentPoints(2))
                     {

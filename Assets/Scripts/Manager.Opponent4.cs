@@ -28,7 +28,7 @@ public partial class Manager : MonoBehaviour
             yield return null;
         }
         int helpneki = 0;
-        if ((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60))
+        if ((this.raceDifficulty >= 30 && this.raceDifficulty < 40) || (this.raceDifficulty >= 50 && this.raceDifficulty < 60))
         {
             if (PlayerInfo.level == 5)
             {
@@ -43,7 +43,7 @@ public partial class Manager : MonoBehaviour
                 helpneki = UnityEngine.Random.Range(0, 2);
             }
         }
-        else if ((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50))
+        else if ((this.raceDifficulty >= 10 && this.raceDifficulty < 20) || (this.raceDifficulty >= 40 && this.raceDifficulty < 50))
         {
             if (PlayerInfo.level == 5)
             {
@@ -117,7 +117,7 @@ public partial class Manager : MonoBehaviour
             }
             else
             {
-                if ((this.vrednostNeka >= 30 && this.vrednostNeka < 40) || (this.vrednostNeka >= 50 && this.vrednostNeka < 60))
+                if ((this.raceDifficulty >= 30 && this.raceDifficulty < 40) || (this.raceDifficulty >= 50 && this.raceDifficulty < 60))
                 {
                     if (UnityEngine.Random.Range(0, 10) < 6)
                     {
@@ -132,7 +132,7 @@ public partial class Manager : MonoBehaviour
                         vred /= 2;
                     }
                 }
-                else if ((this.vrednostNeka >= 10 && this.vrednostNeka < 20) || (this.vrednostNeka >= 40 && this.vrednostNeka < 50))
+                else if ((this.raceDifficulty >= 10 && this.raceDifficulty < 20) || (this.raceDifficulty >= 40 && this.raceDifficulty < 50))
                 {
                     if (this.GetCurrentPoints(0) > this.GetCurrentPoints(2))
                     {

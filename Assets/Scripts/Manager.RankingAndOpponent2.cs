@@ -168,9 +168,9 @@ public partial class Manager : MonoBehaviour {
 			yield return null;
 		}
 		int helpneki = 0;
-		if(vrednostNeka <20)
+		if(raceDifficulty <20)
 			helpneki = Random.Range(0,2+ (PlayerInfo.level==5?1:PlayerInfo.level==10?2:0));
-		if (vrednostNeka >= 20 && vrednostNeka < 40) {
+		if (raceDifficulty >= 20 && raceDifficulty < 40) {
 			helpneki = Random.Range(0,2+ (PlayerInfo.level==5?1:PlayerInfo.level==10?2:0));
 		} else {
 			helpneki = Random.Range(0,2+ (PlayerInfo.level==5?1:PlayerInfo.level==10?2:0));
@@ -208,7 +208,7 @@ public partial class Manager : MonoBehaviour {
 				vred = 250;
 			}else
 			{
-				if (vrednostNeka <20) {
+				if (raceDifficulty <20) {
 					if (Random.Range (0, 10) < 6) {
 						vred = Random.Range (200, 250);
 					} else {
@@ -219,7 +219,7 @@ public partial class Manager : MonoBehaviour {
 						vred /= 2;
 					}
 				} 
-				else if (vrednostNeka >= 20 && vrednostNeka < 40) {
+				else if (raceDifficulty >= 20 && raceDifficulty < 40) {
 					if (GetCurrentPoints (0) > GetCurrentPoints (1)) {
 						vred = Mathf.Clamp (moveBy + Random.Range (-50, 80), 180, 250);
 						if (pokusaj == 4) {

@@ -160,7 +160,7 @@ public partial class Manager : MonoBehaviour {
         ContinueButton = GameObject.Find("Dugme veliko play");
         expiriance = GameObject.Find("Exp").GetComponent<TextMesh>();
         player1 = GameObject.Find("Nosi animaciju Putanje");
-        vrednostNeka = UnityEngine.Random.Range(0,60);
+        raceDifficulty = UnityEngine.Random.Range(0,60);
 
         player2 = GameObject.Find("Nosi animaciju Putanje2");
         player3 = GameObject.Find("Nosi animaciju Putanje3");

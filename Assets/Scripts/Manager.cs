@@ -164,7 +164,7 @@ public partial class Manager : MonoBehaviour
     private GameObject BrodRegular;
     private bool waitEn2;
     private string[] tutorijali;
-    private int vrednostNeka;
+    private int raceDifficulty;
     private int moveBy;
     private float VremeIzmedju;
     private bool waitForContinue;
