@@ -99,6 +99,17 @@ namespace BibleQuizTests {
 			public override double NextDouble () { return 0.999; }
 		}
 
+		// The engine's Random with every draw of a chance in percent (Range(0, 100)) giving that value.
+		public static void EveryPercent (int value) {
+			rng.SetValue (null, new Percent (value));
+		}
+
+		class Percent : System.Random {
+			readonly int value;
+			public Percent (int value) { this.value = value; }
+			public override int Next (int min, int max) { return min == 0 && max == 100 ? value : base.Next (min, max); }
+		}
+
 		// A field of the Manager the scripts keep private (read or set as the game's own code does).
 		public static T Field<T> (string name) {
 			return (T) typeof (Manager).GetField (name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue (Manager);

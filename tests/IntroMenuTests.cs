@@ -32,6 +32,11 @@ namespace BibleQuizTests {
 			return go != null && go.GetComponent<AudioSource> ().isPlaying;
 		}
 
+		// How long the sound has played since it was last started (the engine stand-in's count).
+		static float SoundingFor (string name) {
+			return (float) typeof (AudioSource).GetField ("playedFor", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (Game.Find (name).GetComponent<AudioSource> ());
+		}
+
 		static void AssertAt (Vector3 expected, Vector3 actual) {
 			Assert.Equal (expected.x, actual.x, 3);
 			Assert.Equal (expected.y, actual.y, 3);
@@ -76,7 +81,9 @@ namespace BibleQuizTests {
 				Assert.Equal (Centred (), JeziciAnimacije.izabraniJezik);
 			}
 			Dictionary<string, float> was = Flags.ToDictionary (f => f, At);
-			Game.Do ("drag ScrollZone -200 0", "wait 3");
+			Game.Do ("wait 1", "drag ScrollZone -200 0");
+			Assert.InRange (SoundingFor ("chooseFlag"), 0.2f, 1f); // the flag sound from the swipe's start, not started again each frame
+			Game.Do ("wait 3");
 			string now = Centred ();
 			Assert.NotNull (now);
 			Assert.Equal (now, JeziciAnimacije.izabraniJezik);

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -207,6 +208,20 @@ namespace BibleQuizTests {
 			Assert.Equal (362 + move - 261 - 20, Frame (0), 3f); // the shortcut's 20 frames, back at 362
 		}
 
+		// In the tutorial the trap buttons light up from the second break on, also when round one ends on a shortcut.
+		[Fact]
+		public void InTheTutorialTheBreakAfterRoundOnesShortcutLightsNoTrapButtons () {
+			Game.Start ("Play", f => { PlayerPrefs.SetInt ("shortcuts", 1); PlayerPrefs.SetInt ("speedUps", 1); });
+			Game.Do ("wait 20");
+			Tap ("Dugme pomoc 2x");
+			AnswerRight ();
+			WaitForCrossroads ();
+			Tap ("Prihvati");
+			Game.Do ("wait 20");
+			Assert.True (Game.Field<bool> ("waitForContinue"));
+			Assert.DoesNotContain (new[] { "Dugme Slow", "Dugme stop" }, b => Game.Find ("Gameplay torba/" + b + "/Bljesak kruzni")?.GetComponent<ParticleSystem> ().isPlaying == true);
+		}
+
 		[Fact]
 		public void WithoutShortcutsPrihvatiCostsFiftyCoinsOrOpensTheCoinPacksAndOdbaciGoesOnTheMainPath () {
 			Race (("coins", 90));
@@ -237,13 +252,13 @@ namespace BibleQuizTests {
 
 		[Fact]
 		public void AnOpponentAtACrossroadsTakesTheShortcutByChanceAndComesBackOnThePathAtItsEnd () {
-			Race ();
+			Race (("level", 15));
 			AnswerRight ();
 			while (Frame (1) < 40) Game.Do ("wait 0.1");
 			float[] at = { 0, Frame (1), Frame (2), Frame (3) };
-			for (int car = 2; car <= 4; car++) {
-				for (int i = 0; i < 100; i++) Game.Manager.Precica ("Precica1", car); // 20 in 100 each time
-			}
+			Game.EveryPercent (25); // not below the 20 in 100 of most levels, below the 35 of level 15 (divisible by five)
+			for (int car = 2; car <= 4; car++) Game.Manager.Precica ("Precica1", car);
+			Game.UnpredictableRandom ();
 			Game.Do ("wait 0.1");
 			for (int i = 1; i < 4; i++) Assert.True (Anim (Carriers [i]).IsPlaying ("Precica1"));
 			Game.Do ("wait 25");
@@ -276,11 +291,19 @@ namespace BibleQuizTests {
 			Race (("tokens", 5), ("speedUps", 2), ("shortcuts", 1));
 			float end = ToTheCasino ();
 			for (int spin = 1; spin <= 5; spin++) {
-				int tokens = PlayerInfo.tokens;
-				Game.Do (spin == 2 ? "drag \"Aparat play\" 0 -150" : "tap \"Aparat play\"", "wait 3");
+				int tokens = PlayerInfo.tokens, prizes = PlayerInfo.shortcuts + PlayerInfo.speedUps;
+				if (spin == 5) Game.EveryPercent (7); // 5 to 9 in 100: a turbo
+				Game.Do (spin == 2 ? "drag \"Aparat play\" 0 -150" : "tap \"Aparat play\"");
+				for (int frame = 0; frame < 120 && PlayerInfo.shortcuts + PlayerInfo.speedUps == prizes; frame++) Engine.Frame ();
+				string saved = File.ReadAllText (Environment.GetEnvironmentVariable ("BIBLEQUIZ_PREFS")); // the prize in the file at once
+				Assert.Contains ("int\tshortcuts\t" + PlayerInfo.shortcuts + "\n", saved);
+				Assert.Contains ("int\tspeedUps\t" + PlayerInfo.speedUps + "\n", saved);
+				Game.Do ("wait 3");
 				Assert.InRange (PlayerInfo.tokens, tokens - 1, tokens); // a token spent, maybe one won
 				Assert.Equal (PlayerInfo.tokens, PlayerPrefs.GetInt ("tokens"));
 			}
+			Assert.NotEqual (0, PlayerInfo.speedUps); // spin five's turbo at least
+			Game.UnpredictableRandom ();
 			Assert.InRange (PlayerInfo.tokens, 1, 10);
 			int left = PlayerInfo.tokens;
 			Tap ("Aparat play");

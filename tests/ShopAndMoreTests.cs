@@ -88,6 +88,7 @@ namespace BibleQuizTests {
 			Assert.Contains ("sendNotification(You will get 50 extra coins in 3 hours!, 5, 0)", quit);
 			Assert.Contains ("sendNotification(Your 50 extra coins are ready!, 10800, 1)", quit);
 			Assert.EndsWith ("ZenvirixCMS.StartCMSAction Exit: nothing shown" + Environment.NewLine, quit);
+			Assert.Single (quit.Split (Environment.NewLine), line => line.Contains ("StartCMSAction Exit"));
 			Assert.NotEqual ("0", PlayerPrefs.GetString ("GetPast"));
 			Assert.Equal (string.Join ("|", MenuScript.achievments), PlayerPrefs.GetString ("achievements"));
 

@@ -149,6 +149,7 @@ public partial class Manager : MonoBehaviour
 				GameObject.Find("BrojPrecica").GetComponent<TextMesh>().text = "50@";
 			}
 			PlayerPrefs.SetInt("shortcuts", PlayerInfo.shortcuts);
+			PlayerPrefs.Save();
 		}
 		else if(randCasino < 5)
 		{
@@ -228,8 +229,8 @@ public partial class Manager : MonoBehaviour
 			}
 			achievements += (MenuScript.achievments[MenuScript.achievments.Length-1]).ToString();
 			PlayerPrefs.SetString("achievements", achievements);
-			PlayerPrefs.Save();
 			PlayerPrefs.SetInt("speedUps", PlayerInfo.speedUps);
+			PlayerPrefs.Save();
 		}
 		else if(randCasino < 15)
 		{

@@ -274,14 +274,17 @@ public partial class Manager : MonoBehaviour
             dugmePauza.transform.parent.GetComponent<Animation>().Play("dugmePauza");
             dugmePauza.transform.GetComponent<Collider>().enabled = true;
 
-            GamePlayTorba.transform.FindChild("Dugme stop").GetComponent<Renderer>().material = powerOn;
-            GamePlayTorba.transform.FindChild("Dugme Slow").GetComponent<Renderer>().material = powerOn;
+            if ((playTutorial && questionsInAGame > 1) || !playTutorial)
+            {
+                GamePlayTorba.transform.FindChild("Dugme stop").GetComponent<Renderer>().material = powerOn;
+                GamePlayTorba.transform.FindChild("Dugme Slow").GetComponent<Renderer>().material = powerOn;
 
-            GamePlayTorba.transform.FindChild("Dugme stop").FindChild("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
-            GamePlayTorba.transform.FindChild("Dugme Slow").FindChild("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
+                GamePlayTorba.transform.FindChild("Dugme stop").FindChild("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
+                GamePlayTorba.transform.FindChild("Dugme Slow").FindChild("Bljesak kruzni").GetComponent<ParticleSystem>().Play();
 
-            GamePlayTorba.GetComponent<Animation>().enabled = true;
-            GamePlayTorba.GetComponent<Animation>().Play("gamePlayTorbaCrveno");
+                GamePlayTorba.GetComponent<Animation>().enabled = true;
+                GamePlayTorba.GetComponent<Animation>().Play("gamePlayTorbaCrveno");
+            }
 
             playContinue = true;
         }

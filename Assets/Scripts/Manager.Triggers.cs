@@ -99,7 +99,7 @@ public partial class Manager : MonoBehaviour {
 			}
 			if (playernum == 3) {
 				int shortcutDecider = UnityEngine.Random.Range (0, 100);
-				if (shortcutDecider < (20 + (PlayerInfo.level == 5 || PlayerInfo.level == 10 ? PlayerInfo.level : 0))) {
+				if (shortcutDecider < (20 + (PlayerInfo.level % 5 == 0 ? PlayerInfo.level : 0))) {
 					if (pl3Shortcuts < (1 + (PlayerInfo.level == 5 ? 1 : (PlayerInfo.level == 10 ? 2 : 0)))) {
 						pl3Shortcuts++;
 						StopCoroutine ("WaitForPlayer3");

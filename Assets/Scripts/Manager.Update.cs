@@ -538,7 +538,7 @@ public partial class Manager : MonoBehaviour {
 
 							}
 						}
-						if (Input.GetKeyUp(KeyCode.Escape))
+						if (Input.GetKeyUp(KeyCode.Escape) && buyEnergy)
 						{
 
 							if (!PlayerInfo.unlimitedEnergy)
@@ -2189,7 +2189,6 @@ public partial class Manager : MonoBehaviour {
 
 
 											PlayerPrefs.Save();
-											ZenvirixCMS.Instance.StartCMSAction("Exit");
 											Debug.Log("cuvam energiju");
 
 											PlayerPrefs.SetInt("energy", PlayerInfo.energy);

@@ -109,6 +109,7 @@ public class FacebookManager : MonoBehaviour {
 
 
 	private void SetUserNameCallback(IResult result) {
+		if (result.Error != null || !result.ResultDictionary.ContainsKey("first_name")) return;
 		userName = result.ResultDictionary["first_name"].ToString();
 		PlayerInfo.name = userName;
 		PlayerPrefs.SetString("name", PlayerInfo.name);

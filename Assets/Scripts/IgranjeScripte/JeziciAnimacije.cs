@@ -416,7 +416,7 @@ public class JeziciAnimacije : MonoBehaviour {
 
 			if(Mathf.Abs(force) > 0.4f){
 				scrollPosition = true;
-				if(MenuScript.soundOn){
+				if(MenuScript.soundOn && !GameObject.Find("chooseFlag").GetComponent<AudioSource>().isPlaying){
 					GameObject.Find("chooseFlag").GetComponent<AudioSource>().Play();
 				}
 				
