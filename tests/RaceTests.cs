@@ -91,6 +91,7 @@ namespace BibleQuizTests {
 			Assert.Equal (3, PlayerInfo.level);
 			Assert.Equal (5, PlayerInfo.expiriance);
 			Assert.Equal (300, PlayerInfo.prevLevelExp);
+			Assert.Equal (3, PlayerPrefs.GetInt ("level")); // saved, as the experience left is
 		}
 
 		[Fact]
@@ -237,6 +238,8 @@ namespace BibleQuizTests {
 			Assert.Equal (0, PlayerInfo.energy);
 			Assert.Equal (1, PlayerInfo.coins);
 			Assert.True (Game.Find ("buy coins1").GetComponent<Collider> ().enabled);
+			Game.Do ("tap \"Dugme back inapp\"", "wait 1");
+			Assert.True (Game.Find ("Dugme veliko play").GetComponent<Collider> ().enabled); // the race goes on
 			Game.Start ("Play", f => { NoTutorial (f); PlayerPrefs.SetInt ("energy", 0); });
 			Game.Do ("wait 15", "tap Plane75", "wait 1");
 			Assert.False (Game.Field<bool> ("buySmall"));

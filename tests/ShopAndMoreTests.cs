@@ -99,6 +99,7 @@ namespace BibleQuizTests {
 			Game.Do ("wait 2");
 			Assert.True (Game.Find ("Kraj").GetComponent<Collider> ().enabled);
 			Game.Do ("tap \"Dugme main\"", "tap Yes", "wait 1.5");
+			Assert.Contains ("questionsLeften", PlayerPrefs.Dump ()); // the race's asked questions kept
 			Assert.False (Game.Find ("Kraj").GetComponent<Collider> ().enabled);
 			Assert.True (Game.Anim ("Intro").IsPlaying ("Vraca se u meni"));
 		}
@@ -281,6 +282,15 @@ namespace BibleQuizTests {
 			Game.Do ("send \"Main Camera\" LogedIn 456|Thaddeus");
 			Assert.Equal (("Thaddeus", "456"), (PlayerInfo.name, PlayerPrefs.GetString ("fBookId")));
 			Assert.True (MenuScript.loggedIn);
+
+			// signed out, the share signs in first (which puts the button away) and still pays
+			Game.WithEnv ("BIBLEQUIZ_FB_USER", "Bartholomew", () => {
+				Game.Start ("Play", f => PlayerPrefs.SetInt ("Tutorial", 1));
+				Game.Do ("wait 20");
+				Game.Find ("auto1").SendMessage ("OnTriggerEnter", Game.Find ("Kraj").GetComponent<Collider> ());
+				Game.Do ("wait 4", "tap \"KRAJ kartica\"", "tap \"Dugme face\"");
+			});
+			Assert.Equal (2, PlayerInfo.tokens);
 		}
 
 		[Fact]

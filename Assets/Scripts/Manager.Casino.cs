@@ -422,6 +422,8 @@ public partial class Manager : MonoBehaviour
 		yield return new WaitForSeconds(0.6f);
 		PlayerInfo.prevLevelExp = PlayerInfo.level == 1 ? 50 : PlayerInfo.prevLevelExp + (PlayerInfo.level-1)*50 + 200;
 		PlayerInfo.level++;
+		PlayerPrefs.SetInt("level", PlayerInfo.level);
+		PlayerPrefs.Save();
 		MenuScript.achievments[1] = PlayerInfo.level;
 		MenuScript.achievments[2] = PlayerInfo.level;
 		MenuScript.achievments[3] = PlayerInfo.level;

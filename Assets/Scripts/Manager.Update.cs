@@ -138,6 +138,7 @@ public partial class Manager : MonoBehaviour {
 						else if (!noSaloni)
 						{
 							buyEnergy = false;
+							waitForContinue = true;
 							StartCoroutine(saloniAnim2());
 						}
 					}
@@ -2254,6 +2255,7 @@ public partial class Manager : MonoBehaviour {
 										}
 										if (pressed.name == "Dugme main")
 										{
+											GetComponent<XMLParser>().saveLists();
 											PlayerPrefs.SetInt("energy", PlayerInfo.energy);
 											GameObject.Find("Meni profil").GetComponent<Animation>().enabled = true;
 											GameObject.Find("Meni profil").GetComponent<Animation>()["Meni profil se zatvara"].speed = 1;

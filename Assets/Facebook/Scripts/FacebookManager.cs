@@ -128,8 +128,10 @@ public class FacebookManager : MonoBehaviour {
 
 	public void ShareScoreCallBack(IShareResult result) {
 		
-		GameObject.Find ("Dugme face").transform.GetChild (0).GetComponent<Renderer> ().enabled = false;
-		GameObject.Find ("Dugme face").transform.GetChild (1).GetComponent<Renderer> ().enabled = false;
+		if(GameObject.Find("Dugme face") != null){
+			GameObject.Find ("Dugme face").transform.GetChild (0).GetComponent<Renderer> ().enabled = false;
+			GameObject.Find ("Dugme face").transform.GetChild (1).GetComponent<Renderer> ().enabled = false;
+		}
 		if (!result.Cancelled && result.Error == null) PlayerInfo.tokens += 2;
 		PlayerPrefs.SetInt("tokens", PlayerInfo.tokens);
 		PlayerPrefs.Save();
